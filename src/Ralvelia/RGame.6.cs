@@ -777,6 +777,9 @@ public partial class RGame {
 				UpdateMusicTrack();
 				
 				switch (game_state) {
+					case GameState.GS_BOOTSTRAP:
+						next_game_state = GameState.GS_MAIN_MENU;
+						break;
 					case GameState.GS_MAIN_MENU:
 						MainMenuUpdate();
 						break;

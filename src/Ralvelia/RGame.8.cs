@@ -260,7 +260,7 @@ namespace Ralvelia {
 						// arena widths.
 						var player_explode_size = arena_width*state_timer*0.4f;
 						ScreenClear(player_explode_size);
-						CreateExplosion(SCREEN_CENTER,player_explode_size,player_explode_size*1.2f,0.1f);
+						CreateExplosion(SCREEN_CENTER,player_explode_size,player_explode_size*1.2f,0.1f,false);
 						enemies_killed = 0;
 						if (state_timer > 3) {
 							pause_state = 0;
@@ -275,7 +275,7 @@ namespace Ralvelia {
 						player_manager.MakeInvulnerable();
 						player_explode_size = arena_width*state_timer*0.4f;
 						ScreenClear(player_explode_size);
-						CreateExplosion(SCREEN_CENTER,player_explode_size,player_explode_size*1.2f,0.1f);
+						CreateExplosion(SCREEN_CENTER,player_explode_size,player_explode_size*1.2f,0.1f,false);
 						if (state_timer > 3) {
 							pause_state = 0;
 							num_lives = 0;
@@ -290,7 +290,7 @@ namespace Ralvelia {
 					case 6: //wave cleared out
 						session_timer += FRAMETIME;
 						player_explode_size = arena_width*state_timer*0.42f;
-						CreateExplosion(SCREEN_CENTER,player_explode_size,player_explode_size*1.2f,0.1f);
+						CreateExplosion(SCREEN_CENTER,player_explode_size,player_explode_size*1.2f,0.1f,false);
 						ScreenClear(player_explode_size);
 						if (state_timer > 1.5f) {
 							stats.defeated_waves++;				 
@@ -309,7 +309,7 @@ namespace Ralvelia {
 						break;
 					case 8: //PLAYER DEATH
 						player_explode_size = arena_width*state_timer*0.4f;
-						CreateExplosion(SCREEN_CENTER,player_explode_size,player_explode_size*1.2f,0.1f);
+						CreateExplosion(SCREEN_CENTER,player_explode_size,player_explode_size*1.2f,0.1f,false);
 						// The flash fades to 0 over four seconds; the state leaves after 2,
 						// halfway through, and BackgroundUpdate keeps fading it.
 						brightness_overload = 1-state_timer*0.25f;
