@@ -62,8 +62,8 @@ namespace Ralvelia
 						break;
 					
 						case 3:
-							// Cycles 1, 2, 3, 4, 1. The same pattern is used for the other
-							// sensitivity and buffer options.
+							// Cycles 1, 2, 3, 4, 1, as the right sensitivity does; the buffer
+							// options below cycle 0, 1, 2, 3, 0.
 							input.ls_sensitivity = (input.ls_sensitivity % 4) + 1;
 							audio.PlayCue(33);
 						break;
@@ -100,12 +100,12 @@ namespace Ralvelia
 						break;
 					
 						case 8:
-							input.ls_buffer = (input.ls_buffer % 4) + 1;
+							input.ls_buffer = (input.ls_buffer + 1) % 4;
 							audio.PlayCue(33);
 						break;
 	
 						case 9:
-							input.rs_buffer = (input.rs_buffer % 4) + 1;
+							input.rs_buffer = (input.rs_buffer + 1) % 4;
 							audio.PlayCue(33);
 						break;
 	
