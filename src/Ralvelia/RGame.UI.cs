@@ -780,11 +780,9 @@ namespace Ralvelia
         /// Only the first pointer is tested. When rectangles overlap, the button tested last in the
         /// frame wins, because it overwrites mouse_menu_selection.
         /// </summary>
-        public static bool DEBUGHIT;
         public void TestMouseInRect(Vector2 pos, float x, float y, int selection)
         {
             Rect r = new Rect(pos.x - x, pos.y - y, x * 2, y * 2);
-            if (DEBUGHIT) System.Console.WriteLine("HIT " + game.game_state + "/" + game.sub_state + " " + type + " sel=" + selection + " at " + pos);
             if (r.Contains(game.mouse_position[0]))
                 game.mouse_menu_selection = selection;
         }
