@@ -118,6 +118,21 @@ namespace Ralvelia.Tests
 			Tap(At.UpgradeDone);
 		}
 
+		/// <summary>
+		/// Holds the left stick towards the target until the ship is within reach.
+		/// </summary>
+		public bool FlyTo(Vector2 target, float reach = 15, int frames = 600)
+		{
+			for (int i = 0; i < frames; i++)
+			{
+				Vector2 way = target - game.player_manager.player[0].position;
+				if (way.magnitude < reach) return true;
+				way.Normalize();
+				scene.Frames(1, game.input.left_stick_center + way * 80);
+			}
+			return false;
+		}
+
 		public void Dispose()
 		{
 			Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
