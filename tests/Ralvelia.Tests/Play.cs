@@ -108,9 +108,18 @@ namespace Ralvelia.Tests
 			if (Until(() => game.paused && game.show_tutorial && game.pause_timer > 1, 600)) Tap(At.Center);
 		}
 
-		public void Upgrade()
+		/// <summary>
+		/// Waits for the upgrade screen and for its slots to slide into place.
+		/// </summary>
+		public void OpenUpgrades()
 		{
 			Assert.True(Until(() => game.upgrading && game.pause_state == 1));
+			Wait(60);
+		}
+
+		public void Upgrade()
+		{
+			OpenUpgrades();
 			for (int slot = 0; game.GetUpgradesLeft() > 0; slot++)
 			{
 				Tap(At.Upgrade(slot / 2));

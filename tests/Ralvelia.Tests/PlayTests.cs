@@ -50,5 +50,54 @@ namespace Ralvelia.Tests
 			Assert.NotEqual(870f, scene.manager.camera_script.cam_position.x);
 			Assert.True(scene.manager.camera_script.cam_position.x <= 870f + 20f);
 		}
+	
+		int Banners()
+		{
+			int n = 0;
+			foreach (UIElement e in game.ui_manager[1].ui_element) if (e.alive && e.type == UIElementType.ACHIEVEMENT_ADD) n++;
+			return n;
+		}
+
+		[Fact]
+		public void AReachedGoalCompletesItsAchievementOnceAndItIsKept()
+		{
+			for (int i = 10; i < 19; i++) game.achievements.achieve_complete[i] = true;
+			game.achievements.achieve_value[2] = 9999;
+			StartWaves(At.Normal);
+			Assert.Equal(2, game.GetTotalUpgrades(game.wave_num));
+			Assert.True(Until(() => game.achievements.achieve_complete[2]));
+			Wait(1);
+			Assert.Equal(1, Banners());
+			Wait(120);
+			Assert.True(game.achievements.achieve_value[2] > 10000);
+			Assert.Equal(1, Banners());
+			Assert.Equal(10, game.achievements.GetAchievementCount());
+			Assert.Equal(3, game.GetTotalUpgrades(game.wave_num));
+			Escape();
+			Tap(At.BackToMenu);
+			Tap(At.Resume);
+			Tap(At.Back);
+			Tap(At.Achievements);
+			Assert.Equal(GameState.GS_ACHIEVEMENTS, game.game_state);
+			Restart();
+			Assert.True(game.achievements.achieve_complete[2]);
+			Assert.Equal(10, game.achievements.GetAchievementCount());
+		}
+
+		[Fact]
+		public void CampingInACornerSendsAReflectorBetweenShipAndCentre()
+		{
+			StartWaves(At.Normal);
+			Vector2 corner_hold = game.input.left_stick_center + new Vector2(-80, -80);
+			Enemy reflector = null;
+			for (int f = 0; f < 1800 && reflector == null; f++)
+			{
+				scene.Frames(1, corner_hold);
+				foreach (Enemy e in game.enemy_manager.enemy) if (e.alive && e.type == EnemyType.REFLECTOR) reflector = e;
+			}
+			Assert.NotNull(reflector);
+			Assert.True((reflector.position - ship.position).magnitude > 100);
+			Assert.True((reflector.position - RGame.ARENA_CENTER).magnitude < (ship.position - RGame.ARENA_CENTER).magnitude);
+		}
 	}
 }
