@@ -200,14 +200,17 @@ namespace Ralvelia.Tests
 			Assert.True(game.c_timer > RGame.CHALLENGE_TIME - 1);
 			// No scripted player lives through two minutes on one life, so the ship is kept
 			// invulnerable as it is while a challenge's end is played out.
+			long in_play = 0;
 			for (int f = 0; f < 60 * 200 && game.sub_state != 10; f++)
 			{
+				if (game.sub_state == 5) in_play = game.score_total;
 				game.player_manager.MakeInvulnerable();
 				Wait(1);
 			}
 			Assert.True(game.finished);
 			Assert.True(game.c_timer <= 0);
-			Assert.True(game.score_total > 0);
+			Assert.True(in_play > 0);
+			Assert.True(game.score_total > in_play);
 			Assert.Equal(game.score_total, game.stats.local_scores[50]);
 			Assert.Equal(game.score_total, game.composite_score);
 			Assert.Equal(1, game.stats.defeated_challenges);
