@@ -117,8 +117,8 @@ namespace UnityEngine
 	{
 		private static System.Random generator = new System.Random();
 
-		// The int range leaves its top out, as Unity's does.
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
+		// The float range takes in both ends; the int range leaves its top out.
+		public static float Range(float min, float max) { return min + (float)(generator.Next(int.MaxValue) / (double)(int.MaxValue - 1)) * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
 	}
 }

@@ -9,6 +9,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
+		// The object leaves the scene at once: nothing here plays out the delay.
 		public static void Destroy(Object obj, float t)
 		{
 			GameObject go = obj as GameObject;

@@ -16,6 +16,14 @@ namespace Ralvelia.Tests
 		}
 
 		[Fact]
+		public void AScriptPlaysTouchesAndKeysAndTheGameSavesAtItsEnd()
+		{
+			scene.Run(new StringReader("tap 370 300\nwait 40\nkey Escape\nwait 40\ntap 370 370\nwait 40\nquit\nwait 40"));
+			Assert.Equal(GameState.GS_CHALLENGE_SELECT, game.game_state);
+			Assert.True(File.Exists(Path.Combine(dir, "PlayerPrefs.txt")));
+		}
+
+		[Fact]
 		public void EachMainMenuEntryOpensItsScreenAndBackReturns()
 		{
 			Tap(At.PlayChallenges);
