@@ -61,6 +61,7 @@ namespace UnityEngine
 	}
 }
 
+// EntityBase.cs names this namespace; one type is enough for it to exist in the assembly.
 namespace UnityEngine.Events
 {
 	internal class Namespace { }
