@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace Ralvelia
 {
 	public enum GameState
