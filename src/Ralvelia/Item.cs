@@ -336,7 +336,7 @@ public class Item : EntityBase
 
     for (int i = 0; i < PlayerManager.MAX_PLAYERS; i++)
     {
-      if (game.player_manager.player[i].alive)
+      if (alive && game.player_manager.player[i].alive)
       {
         difference = game.player_manager.player[i].position - position;
         diff_mag = difference.SqrMagnitude();
@@ -350,9 +350,6 @@ public class Item : EntityBase
           switch (type)
           {
             case ItemType.BOMB:    
-              // After the first player's Destroy the item is dead, but the loop keeps going, so a
-              // second overlapping player still runs its branch; Destroy then does nothing, yet
-              // AddSuperMeter and ResetInvuln still run for that player.
               Destroy(i);
               game.player_manager.player[i].AddSuperMeter(0.125f);
               break;

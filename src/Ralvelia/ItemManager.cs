@@ -47,10 +47,11 @@ namespace Ralvelia {
 		}
 
 		/// <summary>
-		/// Assumes next_item names a free slot or the oldest one; when the pool is full it is
-		/// overwritten.
+		/// Fills a free slot; only when the pool is full is the slot next_item names overwritten.
 		/// </summary>
 		public int CreateItem(Vector2 pos, ItemType pt) {
+			// An item destroyed since the pool was full leaves a free slot for next_item to find.
+			if (item[next_item].alive) FindNextItem();
 			item[next_item].Create(pos, next_item, pt);
 			num_items++;
 			int output = next_item;

@@ -265,7 +265,7 @@ namespace Ralvelia
 			proj_num=p_num;
 			entity_num=proj_num;
 			entity_type=EntityType.PROJECTILE;
-			direction=movement;
+			direction=move;
 			type=pt;
 			alive=true;
 			rot_spd=0;

@@ -417,9 +417,8 @@ public partial class RGame {
 		// The wording uses "LIFE" only when num_lives is exactly 1, so it reads "1 LIFE" and "2
 		// LIVES".
 		int i = ui_manager[0].CreateUIElement(SCREEN_CENTER - new Vector2(0,TOP_OFFSET),8001,UIElementType.JUST_TEXT,"EXTRA LIFE! " + num_lives.ToString() + (num_lives != 1 ? " LIVES" : " LIFE") + " REMAINING");
-		// The returned index is used without a -1 check, unlike NewAchievement, so this line
-		// relies on CreateUIElement finding a free slot.
-		ui_manager[0].ui_element[i].death_timer = 3.0f;
+		// CreateUIElement returns -1 when the layer is full; the life is still added.
+		if (i > -1) ui_manager[0].ui_element[i].death_timer = 3.0f;
 		achievements.AchieveAdd(10);
 	}
 	

@@ -208,8 +208,9 @@ public partial class RGame {
 			
 				Vector2 vec2 = Vector2.zero;
 				
-				// Angle 0 gives (0, -1), and the angle increases toward +x. VectorToAngle is the
-				// inverse: VectorToAngle(AngleToVector(a)) gives a back, within -PI..PI.
+				// Angle 0 gives (0, -1), and the angle increases toward +x. VectorToAngle gives the
+				// angle of the opposite vector: VectorToAngle(AngleToVector(a)) is a + PI, within
+				// -PI..PI, so callers add PI or flip the vector.
 				vec2.x = Mathf.Sin(angle);
 				vec2.y = -Mathf.Cos(angle);
 				

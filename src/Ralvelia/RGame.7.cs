@@ -821,8 +821,7 @@ namespace Ralvelia
 			wave_timer = 0f;
 			total_enemies_killed = 0;
 			enemies_killed = 0;
-				// Two-player runs start with a score of 5 rather than 0.
-				score_total = two_player ? 5 : 0;
+				score_total = 0;
 
 			player_hit_count = 0;
 

@@ -66,9 +66,10 @@ namespace Ralvelia {
 						break;
 					case 2:
 						// The tutorial pauses play; the paused branch below clears show_tutorial
-						// once select is pressed after more than one second.
+						// once select is pressed more than one second after it opens.
 						if (show_tutorial && state_timer > 1) {
 							paused = true;
+							pause_timer = 0;
 							ui_manager[1].CreateUIElement(SCREEN_CENTER,4000,UIElementType.TUTORIAL);
 							
 						}
