@@ -1,7 +1,5 @@
 namespace Ralvelia {
-	using System.Linq;
 	using UnityEngine;
-	using UnityEngine.Events;
 
 	public class EntityBase {
 		public float deceleration = 0.01f;

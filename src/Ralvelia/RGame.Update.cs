@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using Ralvelia;
 
 namespace Ralvelia {
 public partial class RGame {

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace Ralvelia {
 	/// <summary>
 	/// Holds lifetime totals plus a top-ten local score table per scoreboard, stored flat with

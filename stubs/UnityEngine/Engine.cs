@@ -60,9 +60,3 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return keys_down.Contains(key); }
 	}
 }
-
-// EntityBase.cs names this namespace; one type is enough for it to exist in the assembly.
-namespace UnityEngine.Events
-{
-	internal class Namespace { }
-}
