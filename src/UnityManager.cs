@@ -67,8 +67,8 @@ public class UnityManager : MonoBehaviour
 		// Screen.dpi returns 0 when unknown, so it is floored at 128. At that floor, a 1280 px
 		// wide screen is 10 inches and counts as a tablet.
 		float DPIS = Mathf.Max(128f /*Androids*/, Screen.dpi);
-		float WI = (float)Screen.width;
-		float HI = (float)Screen.height;
+		float WI = Screen.width;
+		float HI = Screen.height;
 		
 		float WINCH = WI / DPIS;
 		float HINCH = HI / DPIS;
@@ -183,7 +183,7 @@ public class UnityManager : MonoBehaviour
 			iphone5 = true;
 		}
 			
-		box = GetComponent<BoxCollider>() as BoxCollider;
+		box = GetComponent<BoxCollider>();
 	
 		// Scene objects are looked up by name, so a missing one throws when GetComponent is called
 		// on null.

@@ -698,7 +698,7 @@ namespace Ralvelia
                     // The new heading points back off the wall with a random spread of ±45
                     // degrees. Motion is zeroed first so the bounce does not add to the old
                     // velocity; the kick is half the speed cap.
-                    target_dir = game.AngleToVector(game.VectorToAngle(collide_normal) + Mathf.PI + UnityEngine.Random.Range(-0.7853982f, 0.7853982f));
+                    target_dir = game.AngleToVector(game.VectorToAngle(collide_normal) + Mathf.PI + UnityEngine.Random.Range(-RGame.DEGREES_45, RGame.DEGREES_45));
                     movement.x = (movement.y = (direction.x = (direction.y = 0f)));
                     speed = 0f;
                     AddMotionOnce(target_dir * max_speed * 0.5f);
@@ -706,7 +706,7 @@ namespace Ralvelia
 
                 case EnemyType.MINI: 
                     // MINI bounces the same way with a wider spread of ±60 degrees.
-                    target_dir = game.AngleToVector(game.VectorToAngle(collide_normal) + Mathf.PI + UnityEngine.Random.Range(-1.0471976f, 1.0471976f));
+                    target_dir = game.AngleToVector(game.VectorToAngle(collide_normal) + Mathf.PI + UnityEngine.Random.Range(-RGame.DEGREES_60, RGame.DEGREES_60));
                     movement.x = (movement.y = (direction.x = (direction.y = 0f)));
                     speed = 0f;
                     AddMotionOnce(target_dir * max_speed * 0.5f);
@@ -789,7 +789,7 @@ namespace Ralvelia
                 num2 = cap;
             }
             // C# % keeps the sign, so rotation stays within (-2π, 2π) rather than [0, 2π).
-            rotation = (rotation - num2) % 6.2831855f;
+            rotation = (rotation - num2) % RGame.DEGREES_360;
         }
 
         /// <summary>
@@ -963,12 +963,12 @@ namespace Ralvelia
 
         public void AddRotation(float rot)
         {
-            rotation = (rotation + rot * RGame.FRAMETIME_RATIO) % 6.2831855f;
+            rotation = (rotation + rot * RGame.FRAMETIME_RATIO) % RGame.DEGREES_360;
         }
 
         public void MoveCircular(float speed, float rot)
         {
-            randomizer = (randomizer + rot) % 6.2831855f;
+            randomizer = (randomizer + rot) % RGame.DEGREES_360;
             Vector2 vector = game.AngleToVector(randomizer);
             AddMotion(vector * speed);
         }
@@ -999,7 +999,7 @@ namespace Ralvelia
             {
                 num = cap;
             }
-            rotation = (rotation - num) % 6.2831855f;
+            rotation = (rotation - num) % RGame.DEGREES_360;
         }
 
         public void SmoothTurnTowardsPlayer(float cap, float accel)
@@ -1020,7 +1020,7 @@ namespace Ralvelia
             {
                 num = cap;
             }
-            rotation = (rotation - num) % 6.2831855f;
+            rotation = (rotation - num) % RGame.DEGREES_360;
         }
 
         public void SmoothTurnTowardsDirection(float cap, float accel, Vector2 dir)
@@ -1036,7 +1036,7 @@ namespace Ralvelia
             {
                 num2 = cap;
             }
-            rotation = (rotation - num2) % 6.2831855f;
+            rotation = (rotation - num2) % RGame.DEGREES_360;
         }
 
         public void MoveAwayPosition(Vector2 v, float strength, float range)
@@ -1253,7 +1253,7 @@ namespace Ralvelia
                         // A normal shot on the front is blocked: it pushes the enemy harder than a
                         // hit would, and counts as blocked, not hit.
                         AddMotionOnce(dir * (shot_push * push));
-                        game.particle_manager.CreateSpreadGradientPoint(pos, 1, rotation + 1.5707964f, 0f, 1.5f, color2, color3, -3f, -2f, 2f, 20f, 25f, 59);
+                        game.particle_manager.CreateSpreadGradientPoint(pos, 1, rotation + RGame.DEGREES_90, 0f, 1.5f, color2, color3, -3f, -2f, 2f, 20f, 25f, 59);
                         game.shots_blocked++;
                         if (game.sound_shield < 1)
                         {
@@ -1310,7 +1310,7 @@ namespace Ralvelia
                 if (!invulnerable)
                 {
                     AddMotionOnce(dir * shot_push);
-                    float a = game.VectorToAngle(dir) + 1.5707964f;
+                    float a = game.VectorToAngle(dir) + RGame.DEGREES_90;
                     game.particle_manager.CreateSpreadGradientPoint(pos, 1, a, 0f, 1.5f, game.C_eE, game.C_eE, -3f, -2f, 2f, 20f, 25f, 59);
                     if (game.sound_shield < 1)
                     {
@@ -1321,7 +1321,7 @@ namespace Ralvelia
                 else
                 {
                     AddMotionOnce(dir * 0.1f);
-                    float a2 = game.VectorToAngle(dir) + 1.5707964f;
+                    float a2 = game.VectorToAngle(dir) + RGame.DEGREES_90;
                     game.particle_manager.CreateSpreadGradientPoint(pos, 1, a2, 0f, 1.5f, color3, color3, -3f, -2f, 2f, 20f, 25f, 59);
                     if (game.sound_shield < 1)
                     {

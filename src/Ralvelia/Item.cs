@@ -111,10 +111,10 @@ public class Item : EntityBase
           if (game.game_manager.ipowerful > 1) {
             game.particle_manager.CreateSimple(position, 0f, color, color, Vector2.one * 110f, -0.1f, 6, 1.2f, 43);
           }
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 8, 0.7853982f, 1f, 7f, color, color2, -0.7f, -0.3f, 1.6f, 25f, 35f, 55);
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 8, -0.7853982f, 1f, 7f, color, color2, -0.7f, -0.3f, 1.6f, 25f, 35f, 55);
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 8, 2.3561945f, 1f, 7f, color, color2, -0.7f, -0.3f, 1.6f, 25f, 35f, 55);
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 8, -2.3561945f, 1f, 7f, color, color2, -0.7f, -0.3f, 1.6f, 25f, 35f, 55);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 8, RGame.DEGREES_45, 1f, 7f, color, color2, -0.7f, -0.3f, 1.6f, 25f, 35f, 55);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 8, -RGame.DEGREES_45, 1f, 7f, color, color2, -0.7f, -0.3f, 1.6f, 25f, 35f, 55);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 8, RGame.DEGREES_135, 1f, 7f, color, color2, -0.7f, -0.3f, 1.6f, 25f, 35f, 55);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 8, -RGame.DEGREES_135, 1f, 7f, color, color2, -0.7f, -0.3f, 1.6f, 25f, 35f, 55);
           game.particle_manager.CreateDotExplosion(position, 20, 0f, 1f, color, color2, -0.3f, -0.1f, 12f, 43);
 
           // A challenge value of zero or above grants a 10x multiplier, otherwise 2x.
@@ -215,10 +215,10 @@ public class Item : EntityBase
       timer = 5;
       pulse = item_num % (Mathf.PI * 2);
       
-      game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 5, 0.7853982f, 1.5f, 5f, color, color2, -0.7f, -0.4f, 1.6f, 25f, 35f, 55);
-      game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 5, -0.7853982f, 1.5f, 5f, color, color2, -0.7f, -0.4f, 1.6f, 25f, 35f, 55);
-      game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 5, 2.3561945f, 1.5f, 5f, color, color2, -0.7f, -0.4f, 1.6f, 25f, 35f, 55);
-      game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 5, -2.3561945f, 1.5f, 5f, color, color2, -0.7f, -0.4f, 1.6f, 25f, 35f, 55);
+      game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 5, RGame.DEGREES_45, 1.5f, 5f, color, color2, -0.7f, -0.4f, 1.6f, 25f, 35f, 55);
+      game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 5, -RGame.DEGREES_45, 1.5f, 5f, color, color2, -0.7f, -0.4f, 1.6f, 25f, 35f, 55);
+      game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 5, RGame.DEGREES_135, 1.5f, 5f, color, color2, -0.7f, -0.4f, 1.6f, 25f, 35f, 55);
+      game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 5, -RGame.DEGREES_135, 1.5f, 5f, color, color2, -0.7f, -0.4f, 1.6f, 25f, 35f, 55);
       game.audio.PlayCuePos(AudioCue.MULTIPLIER_CREATE, position);
       
       break;
@@ -288,26 +288,26 @@ public class Item : EntityBase
         // alternate flips every frame, so the dying streaks switch between the two diagonal pairs
         // each frame.
         if (alternate) {
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, 0.7853982f, 2.5f, 7 - alpha * 3, color, color2, -0.7f, -0.5f, 1.6f, 25f, 35f, 53);
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, -0.7853982f, 2.5f, 7 - alpha * 3, color, color2, -0.7f, -0.5f, 1.6f, 25f, 35f, 53);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, RGame.DEGREES_45, 2.5f, 7 - alpha * 3, color, color2, -0.7f, -0.5f, 1.6f, 25f, 35f, 53);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, -RGame.DEGREES_45, 2.5f, 7 - alpha * 3, color, color2, -0.7f, -0.5f, 1.6f, 25f, 35f, 53);
         } else {
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, 2.3561945f, 2.5f, 7 - alpha * 3, color, color2, -0.7f, -0.5f, 1.6f, 25f, 35f, 53);
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, -2.3561945f, 2.5f, 7 - alpha * 3, color, color2, -0.7f, -0.5f, 1.6f, 25f, 35f, 53);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, RGame.DEGREES_135, 2.5f, 7 - alpha * 3, color, color2, -0.7f, -0.5f, 1.6f, 25f, 35f, 53);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, -RGame.DEGREES_135, 2.5f, 7 - alpha * 3, color, color2, -0.7f, -0.5f, 1.6f, 25f, 35f, 53);
         }
       }
       // One diagonal streak per frame, turning through all four 45° diagonals every four frames.
       switch (game.frame_counter_4) {
         case 0:
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, 0.7853982f, 1f, 2.5f, color, color2, -0.7f, -0.5f, 1.6f, 25f, 30f, 53);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, RGame.DEGREES_45, 1f, 2.5f, color, color2, -0.7f, -0.5f, 1.6f, 25f, 30f, 53);
           break;
         case 1:
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, -0.7853982f, 1f, 2.5f, color, color2, -0.7f, -0.5f, 1.6f, 25f, 30f, 53);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, -RGame.DEGREES_45, 1f, 2.5f, color, color2, -0.7f, -0.5f, 1.6f, 25f, 30f, 53);
           break;
         case 2:
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, 2.3561945f, 1f, 2.5f, color, color2, -0.7f, -0.5f, 1.6f, 25f, 30f, 53);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, RGame.DEGREES_135, 1f, 2.5f, color, color2, -0.7f, -0.5f, 1.6f, 25f, 30f, 53);
           break;
         case 3:
-          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, -2.3561945f, 1f, 2.5f, color, color2, -0.7f, -0.5f, 1.6f, 25f, 30f, 53);
+          game.particle_manager.CreateDirectionalStreaks(position, 5f, 5f, 1, -RGame.DEGREES_135, 1f, 2.5f, color, color2, -0.7f, -0.5f, 1.6f, 25f, 30f, 53);
           break;
       }
       alternate = !alternate;

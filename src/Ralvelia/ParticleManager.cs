@@ -161,7 +161,7 @@ namespace Ralvelia
 			particle[next_particle].speed = 0.0f;
 			particle[next_particle].decay = dcy;
 			particle[next_particle].friction = 0.0f;
-			particle[next_particle].rotation = game.rand_blend[next_particle % 20]*6.2831855f;
+			particle[next_particle].rotation = game.rand_blend[next_particle % 20]*RGame.DEGREES_360;
 			particle[next_particle].rot_speed = rot_spd1 + game.rand_blend[next_particle % 20]*(rot_spd2 - rot_spd1);
 			particle[next_particle].scale.x = scl.x;
 			particle[next_particle].scale.y = scl.y;
@@ -191,7 +191,7 @@ namespace Ralvelia
 			
 			for(int i = 0; i < cnt; i ++)
 			{
-				rot = UnityEngine.Random.Range(0.0f, 6.2831855f);
+				rot = UnityEngine.Random.Range(0.0f, RGame.DEGREES_360);
 				dir.x = Mathf.Sin(rot);
 				dir.y = -Mathf.Cos(rot);
 				// Speed and growth share rand_blend[i % 20], so faster streaks also grow faster.
@@ -238,7 +238,7 @@ namespace Ralvelia
 			
 			for(int i = 0; i < cnt; i ++)
 			{
-				rot = UnityEngine.Random.Range(0.0f, 6.2831855f);
+				rot = UnityEngine.Random.Range(0.0f, RGame.DEGREES_360);
 				dir.x = Mathf.Sin(rot);
 				dir.y = -Mathf.Cos(rot);
 				spd = spd_min + game.rand_blend[i % 20]*(spd_max - spd_min);
@@ -356,7 +356,7 @@ namespace Ralvelia
 
 			for(int i = 0; i < cnt; i ++)
 			{
-				float rot = UnityEngine.Random.Range(0.0f, 6.2831855f);
+				float rot = UnityEngine.Random.Range(0.0f, RGame.DEGREES_360);
 				Vector2 dir = new Vector2(Mathf.Sin(rot), -Mathf.Cos(rot));
 				float spd = spd_min + game.rand_blend[i % 20]*(spd_max - spd_min);
 				Vector2 scl = new Vector2(sx, sy1 + game.rand_blend[i % 20]*(sy2 - sy1));
@@ -370,7 +370,7 @@ namespace Ralvelia
 				particle[next_particle].speed = spd;
 				particle[next_particle].decay = 0.0f;
 				particle[next_particle].friction = 0.005f;
-				particle[next_particle].rotation = rot + (float)Mathf.PI/2.0f;
+				particle[next_particle].rotation = rot + Mathf.PI/2.0f;
 				particle[next_particle].rot_speed = 0.0f;
 				particle[next_particle].scale.x = scl.x;
 				particle[next_particle].scale.y = scl.y;
@@ -396,7 +396,7 @@ namespace Ralvelia
 			
 			for(int i = 0; i < cnt; i ++)
 			{
-				rot = UnityEngine.Random.Range(0.0f, 6.2831855f);
+				rot = UnityEngine.Random.Range(0.0f, RGame.DEGREES_360);
 				dir.x = Mathf.Sin(rot);
 				dir.y = -Mathf.Cos(rot);
 				spd = spd_min + game.rand_blend[i % 20]*(spd_max - spd_min);
@@ -436,7 +436,7 @@ namespace Ralvelia
 			
 			for(int i = 0; i < cnt; i ++)
 			{
-				rot = UnityEngine.Random.Range(0.0f, 6.2831855f);
+				rot = UnityEngine.Random.Range(0.0f, RGame.DEGREES_360);
 				dir.x = Mathf.Sin(rot);
 				dir.y = -Mathf.Cos(rot);
 				spd = spd_min + game.rand_blend[i % 20]*(spd_max - spd_min);
@@ -477,7 +477,7 @@ namespace Ralvelia
 			
 			for(int i = 0; i < cnt; i ++)
 			{
-				rot = UnityEngine.Random.Range(0.0f, 6.2831855f);
+				rot = UnityEngine.Random.Range(0.0f, RGame.DEGREES_360);
 				dir.x = Mathf.Sin(rot);
 				dir.y = -Mathf.Cos(rot);
 				spd = spd_min + game.rand_blend[i % 20]*(spd_max - spd_min);
@@ -513,7 +513,7 @@ namespace Ralvelia
 
 			for(int i = 0; i < cnt; i ++)
 			{
-				float rot = UnityEngine.Random.Range(0.0f, 6.2831855f);
+				float rot = UnityEngine.Random.Range(0.0f, RGame.DEGREES_360);
 				// Here spd is a distance and not a velocity. The dots are placed on a ring between
 				// dist1 and dist2 and never move.
 				float spd = dist1 + game.rand_blend[i % 20]*(dist2 - dist1);

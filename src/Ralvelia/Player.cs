@@ -252,7 +252,7 @@ namespace Ralvelia {
 
 			// Wraps the phase at 2π so it never grows large. pulse_out moves between 0 and 1.
 			pulse = (pulse + 0.2f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2f);
-			pulse_out = 0.5f + (float)Mathf.Sin(pulse) * .5f;
+			pulse_out = 0.5f + Mathf.Sin(pulse) * .5f;
 
 			ProcessInput();
 			MaybeFireMines();

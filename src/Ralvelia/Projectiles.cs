@@ -473,7 +473,7 @@ namespace Ralvelia
 				{
 					game.particle_manager.CreateSimple(position,0,game.C_orange4,game.C_orange5,Vector2.one*10,0.6f,1.6f,0.6f,52);
 				}
-				rotation=(rotation+RGame.FRAMETIME*2)%6.2831855f;
+				rotation=(rotation+RGame.FRAMETIME*2)%RGame.DEGREES_360;
 				timer-=RGame.FRAMETIME;
 				if(timer<=0)
 				{
@@ -492,7 +492,7 @@ namespace Ralvelia
 					// Rotation is kept as the movement angle plus pi, the same convention
 					// SeekEnemyTarget uses. Direction is rebuilt from movement with speed as its
 					// length, and the tail restarts.
-					rotation=game.VectorToAngle(movement)+3.1415927f;
+					rotation=game.VectorToAngle(movement)+RGame.DEGREES_180;
 					old_rotation=rotation;
 					direction.x=movement.x/speed;
 					direction.y=movement.y/speed;
@@ -524,19 +524,19 @@ namespace Ralvelia
 			if(target_dir!=Vector2.zero)
 			{
 				AddMotion(target_dir*strength);
-				rotation=game.VectorToAngle(movement)+3.1415927f;
+				rotation=game.VectorToAngle(movement)+RGame.DEGREES_180;
 				return true;
 			}
 			else
 			{
 				AddMotion(game.AngleToVector(rotation+homing_spin));
-				rotation=game.VectorToAngle(movement)+3.1415927f;
+				rotation=game.VectorToAngle(movement)+RGame.DEGREES_180;
 			}
 			return false;
 		}
 		public void AddRotation(float r)
 		{
-			rotation=(rotation+r)%6.2831855f;
+			rotation=(rotation+r)%RGame.DEGREES_360;
 		}
 		public void CollideWithPlayer()
 		{

@@ -751,7 +751,7 @@ namespace Ralvelia {
 			audio.AdjustMusicFilter(death_filter);
 			// The phase wraps at DEGREES_360 to stay small, and pulse_out swings between 0 and 1.
 			pulse = (pulse + 0.05f*FRAMETIME_RATIO)%DEGREES_360;
-			pulse_out = 0.5f+0.5f*(float)Mathf.Sin(pulse);
+			pulse_out = 0.5f+0.5f*Mathf.Sin(pulse);
 			FadeUI();
 			// These counters cycle with periods 2, 3 and 4 frames, for effects that run only on
 			// some frames.
@@ -776,7 +776,7 @@ namespace Ralvelia {
 		
 		public void RandomizedBlend() {
 			for (int i = 0; i < 20; i++) {
-				rand_blend[i] = (float)UnityEngine.Random.Range(0,1.0f);
+				rand_blend[i] = UnityEngine.Random.Range(0,1.0f);
 			}
 		}
 		

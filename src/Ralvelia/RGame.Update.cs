@@ -913,12 +913,12 @@ public partial class RGame {
 									sub_state = 2;
 									state_timer = 0.0f;
 									
-									audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+									audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 									
 									break;
 								case 11:
 									
-									audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+									audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 									break;
 							}
 						}
@@ -970,19 +970,19 @@ public partial class RGame {
 							switch (menu_selection2) {
 								case 0: // bomb cats
 									Application.OpenURL("market://details?id=com.example.app1");
-									audio.PlayCue((int)AudioCue.LOAD);
+									audio.PlayCue(AudioCue.LOAD);
 									break;
 								case 1: // fireball
 									Application.OpenURL("market://details?id=com.example.app2");
-									audio.PlayCue((int)AudioCue.LOAD);
+									audio.PlayCue(AudioCue.LOAD);
 									break;
 								case 2: // slydris
 									Application.OpenURL("market://details?id=com.example.app3");
-									audio.PlayCue((int)AudioCue.LOAD);
+									audio.PlayCue(AudioCue.LOAD);
 									break;
 								case 3: // crush
 									Application.OpenURL("market://details?id=com.example.app4");
-									audio.PlayCue((int)AudioCue.LOAD);
+									audio.PlayCue(AudioCue.LOAD);
 									break;
 								case 10:
 									ui_manager[0].DestroyAll();
@@ -990,7 +990,7 @@ public partial class RGame {
 									sub_state = 2;
 									state_timer = 0.0f;
 									
-									audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+									audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 									break;
 								
 							}
@@ -1079,7 +1079,7 @@ public partial class RGame {
 											
 											next_game_state = GameState.GS_WAVES_SELECT;
 											
-											audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+											audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 											break;
 										case 1: // challenges
 											
@@ -1092,7 +1092,7 @@ public partial class RGame {
 											
 											next_game_state = GameState.GS_CHALLENGE_SELECT;
 											
-											audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+											audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 											break;
 										case 2: // achievements
 											
@@ -1105,7 +1105,7 @@ public partial class RGame {
 											
 											next_game_state = GameState.GS_ACHIEVEMENTS;
 											
-											audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+											audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 											break;
 										case 3: // options
 											
@@ -1115,7 +1115,7 @@ public partial class RGame {
 											ui_manager[0].DestroyAll();
 											
 											next_game_state = GameState.GS_OPTIONS;
-											audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+											audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 											break;
 										case 4: // more games
 											
@@ -1125,13 +1125,13 @@ public partial class RGame {
 											ui_manager[0].DestroyAll();
 											
 											next_game_state = GameState.GS_MORE_GAMES;
-											audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+											audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 											break;
 										case 10:
 											sub_state = 5;
 											state_timer = 0.0f;
 											
-											audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+											audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 											break;
 									}
 									
@@ -1159,7 +1159,7 @@ public partial class RGame {
 										sub_state = 1;
 										state_timer = 0.0f;
 										
-										audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+										audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 										break;
 									case 1:
 										// The first "later" pushes the prompt out to 3600. A
@@ -1178,7 +1178,7 @@ public partial class RGame {
 										sub_state = 1;
 										state_timer = 0.0f;
 										
-										audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+										audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 										break;
 								}
 								
@@ -1196,7 +1196,7 @@ public partial class RGame {
 										
 										Application.Quit();
 										
-										audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+										audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 										break;
 									case 0:
 										
@@ -1205,7 +1205,7 @@ public partial class RGame {
 										sub_state = 1;
 										state_timer = 0.0f;
 										
-										audio.PlayCue((int)AudioCue.MENU_SELECT_MAJOR);
+										audio.PlayCue(AudioCue.MENU_SELECT_MAJOR);
 										break;
 									
 								}

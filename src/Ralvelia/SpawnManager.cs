@@ -1982,7 +1982,7 @@ namespace Ralvelia
             }
             // The modifier eases spawning as the enemy count approaches 250, blending from 1.2
             // toward 0.65 by that ratio.
-            spawn_mod = game.WeightedAverage(1.2f, 0.65f, (float)game.enemy_manager.num_enemies / 250f);
+            spawn_mod = game.WeightedAverage(1.2f, 0.65f, game.enemy_manager.num_enemies / 250f);
             // Practice skips the low-count boost and slows spawning by 10%.
             if (game.practice) {
                 spawn_acc *= 0.9f;
@@ -2064,7 +2064,7 @@ namespace Ralvelia
             Vector2 pos = game.RandomCorner(100f);
             Vector2 pos2 = Vector2.zero;
             for (int i = 0; i < group_size_swarm; i++) {
-                pos2 = game.RandomUnitVector() * Random.Range((float)group_size_swarm * 1f, (float)group_size_swarm * 2f);
+                pos2 = game.RandomUnitVector() * Random.Range(group_size_swarm * 1f, group_size_swarm * 2f);
                 game.enemy_manager.CreateEnemy(pos + pos2, 0f, EnemyType.SWARM);
             }
         }
@@ -2077,7 +2077,7 @@ namespace Ralvelia
             Vector2 pos = game.RandomArenaPositionCenterBiased(corner_offset + 50f, 150f, 0.2f);
             Vector2 pos2 = Vector2.zero;
             for (int i = 0; i < group_size_mine; i++) {
-                pos2 = game.RandomUnitVector() * Random.Range((float)group_size_mine * 1f, (float)group_size_mine * 2f);
+                pos2 = game.RandomUnitVector() * Random.Range(group_size_mine * 1f, group_size_mine * 2f);
                 game.enemy_manager.CreateEnemy(pos + pos2, 0f, EnemyType.MINE);
             }
         }
@@ -2343,7 +2343,7 @@ namespace Ralvelia
                 // For example, a kill goal of 700 at part_num 2 becomes 700 + 140 = 840, and a
                 // bomb goal of 150 becomes 200.
                 if (part_num > 0) {
-                    game.d_kill_goal += (int)((float)game.d_kill_goal * 0.1f * part_num);
+                    game.d_kill_goal += (int)(game.d_kill_goal * 0.1f * part_num);
                     game.d_bomb_goal += 25 * part_num;
                     // The spawn bonus grows with every pass and is never capped. It is set before
                     // part_num is clamped below, so it uses the full pass count.
@@ -2437,7 +2437,7 @@ namespace Ralvelia
             }
             if (game.practice) {
                 // Practice cuts the kill goal by 10%, truncated. For example, 150 becomes 135.
-                game.d_kill_goal -= (int)((float)game.d_kill_goal * 0.1f);
+                game.d_kill_goal -= (int)(game.d_kill_goal * 0.1f);
                 game.d_enemy_move *= 0.85f;
                 game.d_enemy_move_min *= 0.85f;
                 game.d_enemy_move_max *= 0.85f;
@@ -2522,9 +2522,9 @@ namespace Ralvelia
         }
 
         public void PlayerStart(float x, float y, int r, bool reset) {
-            // r counts eighth-turns: 0.7853982 is pi/4 radians, so r = 2 faces 90 degrees. The
+            // r counts eighth-turns: DEGREES_45 is pi/4 radians, so r = 2 faces 90 degrees. The
             // position is an offset from the arena centre.
-            game.player_manager.CreatePlayers(RGame.ARENA_CENTER + Vector2.right * x + Vector2.up * y, 0.7853982f * (float)r, reset);
+            game.player_manager.CreatePlayers(RGame.ARENA_CENTER + Vector2.right * x + Vector2.up * y, RGame.DEGREES_45 * r, reset);
         }
 
         /// <summary>
@@ -2536,7 +2536,7 @@ namespace Ralvelia
 
         public void AddEnemy(float x, float y, int r, EnemyType et) {
             // Uses the same eighth-turn rotation and centre-relative position as PlayerStart.
-            game.enemy_manager.CreateEnemy(RGame.ARENA_CENTER + Vector2.right * x + Vector2.up * y, 0.7853982f * (float)r, et);
+            game.enemy_manager.CreateEnemy(RGame.ARENA_CENTER + Vector2.right * x + Vector2.up * y, RGame.DEGREES_45 * r, et);
         }
 
         #endregion

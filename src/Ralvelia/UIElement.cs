@@ -224,27 +224,27 @@ namespace Ralvelia
                         anim_state = (anim_state + 0.05f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
                     }
                     anim_state4 = Mathf.Max(0, anim_state4 - RGame.FRAMETIME * 1f);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     break;
                 case UIElementType.PAUSE_MENU:
                 case UIElementType.TUTORIAL:
                     anim_state = (anim_state + 0.025f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     anim_state4 = Mathf.Max(0, anim_state4 - RGame.FRAMETIME * 3f);
                     break;
                 case UIElementType.BALLISTIC_METER:
                     anim_state = (anim_state + 0.1f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     anim_state4 = Mathf.Max(0, anim_state4 - RGame.FRAMETIME * 1.5f);
                     break;
                 case UIElementType.UPGRADE_PLAYER:
                     anim_state = (anim_state + 0.025f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     anim_state4 = Mathf.Max(0, anim_state4 - RGame.FRAMETIME * 2f);
                     break;
                 case UIElementType.FIREBALL:
                     anim_state = (anim_state + 0.05f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     // This sweep climbs at 0.4 per second and wraps by subtracting 2. It therefore
                     // stays in [-1, 1) and takes 5 s per pass. DrawMenuBackdrop multiplies it by
                     // 1280 to slide the rails across the screen.
@@ -254,12 +254,12 @@ namespace Ralvelia
                     break;
                 case UIElementType.RALVELIA:
                     anim_state = (anim_state + 0.05f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     break;
                 case UIElementType.INTERLUDE_SPEED:
                 case UIElementType.INTERLUDE_WEAPON:
                     anim_state = (anim_state + 0.05f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     anim_state4 = Mathf.Max(0, anim_state4 - RGame.FRAMETIME);
                     // anim_state5 is a 0-to-1 blend between the old and new speed values. It only
                     // advances once the panel is almost fully opaque, so at 0.5 per second the
@@ -290,7 +290,7 @@ namespace Ralvelia
                 case UIElementType.OPTIONS_MENU:
                 case UIElementType.MAIN_MENU:
                     anim_state = (anim_state + 0.05f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     anim_state4 = Mathf.Max(0, anim_state4 - RGame.FRAMETIME * 3f);
                     anim_state5 += 0.4f * RGame.FRAMETIME;
                     if (anim_state5 >= 1f)
@@ -300,7 +300,7 @@ namespace Ralvelia
                 case UIElementType.JUST_TEXT2:
                 case UIElementType.JUST_TEXT_MINOR:
                     anim_state = (anim_state + 0.05f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     anim_state4 = Mathf.Max(0, anim_state4 - RGame.FRAMETIME * 3f);
                     if (death_timer > -1)
                     {
@@ -312,14 +312,14 @@ namespace Ralvelia
                 case UIElementType.ACHIEVEMENT_MENU:
                 case UIElementType.MORE_GAMES_MENU:
                     anim_state = (anim_state + 0.05f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     anim_state3 = Mathf.Max(0, anim_state3 - RGame.FRAMETIME * 3f);
                     anim_state4 = Mathf.Max(0, anim_state4 - RGame.FRAMETIME * 3f);
                     break;
                 case UIElementType.CREDIT:
                 case UIElementType.CREDIT_TITLE:
                     anim_state = (anim_state + 0.05f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     anim_state4 = Mathf.Max(0, anim_state4 - RGame.FRAMETIME);
                     // While the delay in anim_state4 is still running, the credit line is held
                     // invisible and does not move. Once the delay ends, it scrolls up 0.75 units
@@ -340,7 +340,7 @@ namespace Ralvelia
                 case UIElementType.WAVE_SELECT:
                 case UIElementType.CHALLENGE_SELECT:
                     anim_state = (anim_state + 0.05f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                    anim_state2 = 0.5f + (float)Mathf.Sin(anim_state) * 0.5f;
+                    anim_state2 = 0.5f + Mathf.Sin(anim_state) * 0.5f;
                     anim_state4 = Mathf.Max(0, anim_state4 - RGame.FRAMETIME * 2f);
                     anim_state5 += 0.4f * RGame.FRAMETIME;
                     if (anim_state5 >= 1f)
@@ -365,7 +365,7 @@ namespace Ralvelia
                                 game.audio.PlayCue(37);
                             }
                         anim_state = (anim_state + 0.08f * RGame.FRAMETIME_RATIO) % (Mathf.PI * 2);
-                        anim_state2 = 0.5f + 0.5f * (float)Mathf.Sin(anim_state);
+                        anim_state2 = 0.5f + 0.5f * Mathf.Sin(anim_state);
                         // This branch tests for a value above 0, not above -1, so the banner fades
                         // out exactly once and a timer left at -1 keeps it on screen.
                         if (death_timer > 0)
