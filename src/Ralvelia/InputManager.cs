@@ -25,8 +25,8 @@ namespace Ralvelia {
 		public bool right_stick_on;
 		public Vector2 left_stick_center = new Vector2(270, 560);
 		public Vector2 right_stick_center = new Vector2(1010, 560);
-		public Vector2 left_stick_down = new Vector2(640, 360);
-		public Vector2 right_stick_down = new Vector2(640, 360);
+		public Vector2 left_stick_down = RGame.SCREEN_CENTER;
+		public Vector2 right_stick_down = RGame.SCREEN_CENTER;
 		public Vector2 left_stick_aim = Vector2.zero;
 		public Vector2 right_stick_aim = Vector2.zero;
 		public Vector2 left_stick_raw = Vector2.zero;

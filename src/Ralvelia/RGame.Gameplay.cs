@@ -782,7 +782,7 @@ namespace Ralvelia {
 		
 		public void LoadFromDevice() {
 			//load achievements
-			for (int i = 0; i < 20; i++) {
+			for (int i = 0; i < Achievements.NUM_ACHIEVEMENTS; i++) {
 				// Each key falls back to the value already in memory, so a missing key leaves the
 				// default untouched.
 				achievements.achieve_value[i] = LocalGetLong("ACH_VALUE"+i,achievements.achieve_value[i]);
@@ -822,7 +822,7 @@ namespace Ralvelia {
 			stats.defeated_challenges = LocalGetLong("defeated_challenges",stats.defeated_challenges);
 
 			// Ten slots per scoreboard; the keys must match those written in SaveToDevice.
-			for (int i = 0; i < SCOREBOARDS*10; i++) {
+			for (int i = 0; i < SCOREBOARDS*Stats.MAX_LOCALS; i++) {
 				stats.local_scores[i] = LocalGetLong("local_scores"+i,stats.local_scores[i]);
 				stats.local_extras[i] = LocalGetString("local_extras"+i,stats.local_extras[i]);
 			}
@@ -834,7 +834,7 @@ namespace Ralvelia {
 		}
 		
 		public void SaveToDevice() {
-			for (int i = 0; i < 20; i++) {
+			for (int i = 0; i < Achievements.NUM_ACHIEVEMENTS; i++) {
 				LocalSetLong("ACH_VALUE"+i,achievements.achieve_value[i]);
 				LocalSetBool("ACH_COMPLETE"+i,achievements.achieve_complete[i]);
 			}
@@ -866,7 +866,7 @@ namespace Ralvelia {
 
 			//save scoreboards
 			//ONLY the top 10 scores per scoreboard are actually saved to memory...
-			for (int i = 0; i < SCOREBOARDS*10; i++) {
+			for (int i = 0; i < SCOREBOARDS*Stats.MAX_LOCALS; i++) {
 				LocalSetLong("local_scores"+i,stats.local_scores[i]);
 				LocalSetString("local_extras"+i,stats.local_extras[i]);
 			}

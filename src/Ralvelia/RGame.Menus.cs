@@ -307,8 +307,8 @@ namespace Ralvelia
 			{
 				for (int i = 0; i < 10; i++)
 				{
-					sb_scores[i] = stats.local_scores[sb*10+page*10+i];
-					sb_extras[i] = stats.local_extras[sb*10+page*10+i];
+					sb_scores[i] = stats.local_scores[sb*Stats.MAX_LOCALS+page*Stats.MAX_LOCALS+i];
+					sb_extras[i] = stats.local_extras[sb*Stats.MAX_LOCALS+page*Stats.MAX_LOCALS+i];
 				}
 
 				sb_status = string.Empty;

@@ -9,15 +9,15 @@ public partial class RGame {
 			/// </summary>
 			public void AddRecentScore(long score, int sb) {
 				
-				int L = sb * 5;
+				int first_recent = sb * 5;
 				
 				// Shift from the back so that nothing is overwritten before it is copied. The
-				// oldest score, in slot L+4, is dropped.
+				// oldest score, in slot first_recent+4, is dropped.
 				for (int a = 4; a > 0; a--) {
-					recent_scores[L + a] = recent_scores[L + a - 1];
+					recent_scores[first_recent + a] = recent_scores[first_recent + a - 1];
 				}
 				
-				recent_scores[L] = score;
+				recent_scores[first_recent] = score;
 				
 			}
 			

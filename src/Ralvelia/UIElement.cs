@@ -582,7 +582,7 @@ namespace Ralvelia
             c = game.C_ui_bg0;
             // Draws exactly 20 rows, so the achievement name, value and completion arrays must
             // each hold at least 20 entries. Even rows get a background stripe.
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < Achievements.NUM_ACHIEVEMENTS; i++)
             {
                 if (i % 2 == 0)
                     DrawBoxGradientLeftRight(c, p, 640, SMALL_STRING, 255);
@@ -874,7 +874,7 @@ namespace Ralvelia
             p.y = p.y + 45;
 
             string s;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < RGame.CHALLENGES; i++)
             {
                 // Stages 0–4 use selection indices 0–4. START is 9 and BACK is 10, kept clear of
                 // the stage indices.
