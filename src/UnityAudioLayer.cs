@@ -259,8 +259,7 @@ public class UnityAudioLayer : MonoBehaviour
 
 	public void FastForwardMusic(float amount)
 	{
-		float t = music_source.time;
-		music_source.time = t + amount;
+		music_source.time += amount;
 		// Seeking drops the music to 45% of the track level. CustomPitch raises it 0.05 per call,
 		// reaching full level after 11 calls.
 		ff_soften = 0.45f;
@@ -269,8 +268,7 @@ public class UnityAudioLayer : MonoBehaviour
 
 	public void RewindMusic(float amount)
 	{
-		float t = music_source.time;
-		music_source.time = t - amount;
+		music_source.time -= amount;
 		ff_soften = 0.45f;
 		AdjustMusicVolume(ff_soften);
 	}

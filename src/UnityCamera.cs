@@ -49,9 +49,7 @@ public class UnityCamera : MonoBehaviour
 		
 		camera.transform.position = cam_position;
 		
-		float fov = default_fov;
-		
-		camera.fov = fov;
+		camera.fov = default_fov;
 	}
 	
 }

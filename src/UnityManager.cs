@@ -285,10 +285,7 @@ public class UnityManager : MonoBehaviour
 	
 	public void SetTextureURL(UnityRenderLayer url, int tex)
 	{
-		
-		int tex_level = tex;
-		
-		switch(tex_level)
+		switch(tex)
 		{
 			case(0):
 				url.SetTexture(low_texture);

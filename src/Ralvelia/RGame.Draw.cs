@@ -816,15 +816,13 @@ namespace Ralvelia
 		
 		public void DrawAdditiveParticles()
 		{
-			ParticleManager pkm = particle_manager;
-			
 			// Walks the whole pool up to MAX_PARTICLES and skips dead slots, so the cost does not
 			// depend on how many particles are alive.
-			for (int i = 0; i < pkm.MAX_PARTICLES; i++)
+			for (int i = 0; i < particle_manager.MAX_PARTICLES; i++)
 			{
-				if (pkm.particle[i].alive)
+				if (particle_manager.particle[i].alive)
 				{
-					DrawQuadRotated(pkm.particle[i].position, pkm.particle[i].scale, pkm.particle[i].rotation, pkm.particle[i].color, pkm.particle[i].tex_index);
+					DrawQuadRotated(particle_manager.particle[i].position, particle_manager.particle[i].scale, particle_manager.particle[i].rotation, particle_manager.particle[i].color, particle_manager.particle[i].tex_index);
 				}
 			}
 		}

@@ -18,7 +18,6 @@ namespace Ralvelia {
 		}
 		
 		public void GameplayUpdate() {
-			Vector2 CT = SCREEN_CENTER;
 			if (!paused) {
 				state_timer += FRAMETIME;
 				// Gameplay sub-states: 0/1 reset and start, 2 wave intro and interlude, 3 upgrade
@@ -258,7 +257,7 @@ namespace Ralvelia {
 						player_manager.MakeInvulnerable();
 						// The clearing blast grows with state_timer; after 3 seconds it covers 1.2
 						// arena widths.
-						var player_explode_size = arena_width*state_timer*0.4f;
+						float player_explode_size = arena_width*state_timer*0.4f;
 						ScreenClear(player_explode_size);
 						CreateExplosion(SCREEN_CENTER,player_explode_size,player_explode_size*1.2f,0.1f,false);
 						enemies_killed = 0;
@@ -316,7 +315,6 @@ namespace Ralvelia {
 						death_filter = Mathf.Min(1,death_filter + 0.02f);
 						if (state_timer >= 2) {
 							enemy_manager.DestroyAllExplode();
-							CT = SCREEN_CENTER;
 							pause_state = 0;
 							sub_state = 10; //pause menu
 						}
@@ -398,17 +396,17 @@ namespace Ralvelia {
 		public void ScreenClear(float size) {
 			particle_manager.CreateStreakExplosionOffset(SCREEN_CENTER,10,3,7.5f,C_p1,C_p3,-0.6f,-0.5f,(Vector2.right*1.8f)+(Vector2.up * 25),size,55);		
 			particle_manager.CreateGradientDebris(SCREEN_CENTER,10,2.5f,4,C_p1,C_p3,-0.7f,-0.6f,3,25,35,0,0,size,59);
-			// CU peaks at 1 when state_timer is 1 and is 0 at 0 and 2, so the shake and orange
+			// strength peaks at 1 when state_timer is 1 and is 0 at 0 and 2, so the shake and orange
 			// flash rise and fall over the first two seconds.
-			var CU = 1-Mathf.Abs(1-state_timer);
-			if (CU > 0) {
-				camera.PlayShake(CameraShakeType.STEEP_0,CU*0.3f,true);
+			float strength = 1-Mathf.Abs(1-state_timer);
+			if (strength > 0) {
+				camera.PlayShake(CameraShakeType.STEEP_0,strength*0.3f,true);
 				if (challenge < 0) {
 					// Max keeps a brighter flash already in place from being lowered.
-					orange_flash = Mathf.Max(CU*CU*0.25f,orange_flash);
+					orange_flash = Mathf.Max(strength*strength*0.25f,orange_flash);
 				}
 				else {
-					orange_flash = Mathf.Max(CU*CU*0.4f,orange_flash);
+					orange_flash = Mathf.Max(strength*strength*0.4f,orange_flash);
 				}
 			}
 		}
@@ -507,11 +505,11 @@ namespace Ralvelia {
 		/// 0 to 9 achievements give no extra upgrades, 10 to 19 give 1, 20 or more give 2.
 		/// </summary>
 		public int GetAchievementUpgrades() {			
-			var con = achievements.GetAchievementCount();
-			if (con < 10) {
+			int count = achievements.GetAchievementCount();
+			if (count < 10) {
 				return 0;
 			}
-			else if (con < 20) {
+			else if (count < 20) {
 				return 1;
 			}
 			return 2;
@@ -522,11 +520,10 @@ namespace Ralvelia {
 				// Mouse selection is updated only after the menu is built in state 0.
 				MouseSelectUpdate2();
 			}			
-			Vector2 CT = SCREEN_CENTER;
 			pause_timer += FRAMETIME;
 			switch (pause_state) {
 				case 0:
-					ui_manager[1].CreateUIElement(CT,7500,UIElementType.UPGRADE_BG);
+					ui_manager[1].CreateUIElement(SCREEN_CENTER,7500,UIElementType.UPGRADE_BG);
 					menu_selection2 = -1;
 					pause_state = 1;
 					pause_timer = 0;
@@ -604,12 +601,11 @@ namespace Ralvelia {
 			else if (pause_state > 1) {
 				MouseSelectUpdate();
 			}
-			Vector2 CT = SCREEN_CENTER;
 			pause_timer += FRAMETIME;
 			switch (pause_state) {
 				case 0:
 					//init menu
-					pause_ui = ui_manager[1].CreateUIElement(CT,7500,UIElementType.PAUSE_MENU);
+					pause_ui = ui_manager[1].CreateUIElement(SCREEN_CENTER,7500,UIElementType.PAUSE_MENU);
 					pause_state = 1;
 					pause_timer = 0;
 					menu_selection = -1;
@@ -707,7 +703,7 @@ namespace Ralvelia {
 				case 5:
 					//entered option
 					if (pause_timer > 0) {
-						ui_manager[1].CreateUIElement(CT,7500,UIElementType.OPTIONS_MENU);
+						ui_manager[1].CreateUIElement(SCREEN_CENTER,7500,UIElementType.OPTIONS_MENU);
 						pause_state = 6;
 					}
 					break;

@@ -214,8 +214,7 @@ public partial class RGame {
 	public int GetUpgradesLeft()
 	{
 		// This can go negative when more slots are in use than total_upgrades.
-		int used=player_manager.player[0].UsedUpgradeSlots();
-		return total_upgrades - used;
+		return total_upgrades - player_manager.player[0].UsedUpgradeSlots();
 	}
 	
 	public void PlayMusicTrack(int track)
