@@ -495,21 +495,21 @@ namespace Ralvelia
             if (counts)
             {
                 game.AddEnemyKill();
-                float num3;
+                float score_mult;
                 // Challenge runs get a larger bonus per level of upgrades[9]: 0.5 per level
                 // instead of 0.2. With two levels that is x2.0 instead of x1.4.
                 if (game.challenge > -1)
                 {
-                    num3 = 1f + game.player_manager.player[0].upgrades[9] * 0.5f;
+                    score_mult = 1f + game.player_manager.player[0].upgrades[9] * 0.5f;
                 }
                 else
                 {
-                    num3 = 1f + game.player_manager.player[0].upgrades[9] * 0.2f;
+                    score_mult = 1f + game.player_manager.player[0].upgrades[9] * 0.2f;
                 }
                 // The 0.1 keeps float error from truncating a whole result one point low. For
                 // example, score 2500 with upgrades[9] = 2 outside a challenge gives 2500 * 1.4 +
                 // 0.1, which truncates to 3500.
-                game.AddScore((int)(score * num3 + 0.1f), true);
+                game.AddScore((int)(score * score_mult + 0.1f), true);
                 // A kill that scores but spawns no children (a player touch is not one; see
                 // counts) gets a smaller blast.
                 if (!spawn_children)
@@ -531,11 +531,11 @@ namespace Ralvelia
             // units from its centre. A METEOR destroyed by a player touch leaves nothing.
             if (spawn_children && type == EnemyType.METEOR)
             {
-                Vector2 vector = Vector2.zero;
+                Vector2 offset = Vector2.zero;
                 for (int i = 0; i < 4; i++)
                 {
-                    vector = game.RandomUnitVector() * UnityEngine.Random.Range(3f, 5f);
-                    game.enemy_manager.CreateEnemyInstant(position + vector, 0f, EnemyType.MINI);
+                    offset = game.RandomUnitVector() * UnityEngine.Random.Range(3f, 5f);
+                    game.enemy_manager.CreateEnemyInstant(position + offset, 0f, EnemyType.MINI);
                 }
             }
         }
@@ -765,10 +765,10 @@ namespace Ralvelia
                     }
                     else
                     {
-                        float num = Mathf.Sqrt(target_dist_sq);
+                        float dist = Mathf.Sqrt(target_dist_sq);
                         // Linear falloff between range and range2; for example, with range 1000
                         // and range2 1500, a distance of 1250 gives target_mod 0.5.
-                        target_mod = (range2 - num) / (range2 - range);
+                        target_mod = (range2 - dist) / (range2 - range);
                     }
                 }
                 else
@@ -778,18 +778,18 @@ namespace Ralvelia
             }
             AddMotion(game.AngleToVector(rotation) * spd * target_mod);
             target_rot = game.VectorToAngle(target_dir);
-            float num2 = game.AngleDiff(target_rot, rotation);
-            num2 *= accel;
-            if (num2 < -cap)
+            float diff = game.AngleDiff(target_rot, rotation);
+            diff *= accel;
+            if (diff < -cap)
             {
-                num2 = -cap;
+                diff = -cap;
             }
-            else if (num2 > cap)
+            else if (diff > cap)
             {
-                num2 = cap;
+                diff = cap;
             }
             // C# % keeps the sign, so rotation stays within (-2π, 2π) rather than [0, 2π).
-            rotation = (rotation - num2) % RGame.DEGREES_360;
+            rotation = (rotation - diff) % RGame.DEGREES_360;
         }
 
         /// <summary>
@@ -873,11 +873,11 @@ namespace Ralvelia
                     }
                     else
                     {
-                        float num = Mathf.Sqrt(target_dist_sq);
-                        target_mod = (range2 - num) / (range2 - range);
+                        float dist = Mathf.Sqrt(target_dist_sq);
+                        target_mod = (range2 - dist) / (range2 - range);
                         // Dividing by the distance already taken normalizes without a second
                         // square root.
-                        target_dir /= num;
+                        target_dir /= dist;
                     }
                 }
                 else
@@ -911,11 +911,11 @@ namespace Ralvelia
                 }
                 else
                 {
-                    float num = Mathf.Sqrt(target_dist_sq);
+                    float dist = Mathf.Sqrt(target_dist_sq);
                     // The min_mod floor keeps a pull even from far away: beyond range2 the ramp
                     // would go negative, and here it stays at least 0.3.
-                    target_mod = Mathf.Max(min_mod, (range2 - num) / (range2 - range));
-                    target_dir /= num;
+                    target_mod = Mathf.Max(min_mod, (range2 - dist) / (range2 - range));
+                    target_dir /= dist;
                 }
             }
             AddMotion(target_dir * strength * target_mod);
@@ -928,23 +928,23 @@ namespace Ralvelia
         /// </summary>
         public void WarpToNewLocation(float min_range_sq, float modifier)
         {
-            Vector2 vector = game.ClosestPlayerPosition(position);
-            Vector2 vector2 = position * 0.95f + vector * 0.05f;
-            vector2 += game.RandomUnitVector() * (modifier * UnityEngine.Random.Range(100f, 300f));
-            Vector2 vector3 = vector2 - position;
-            if (vector3.SqrMagnitude() < min_range_sq)
+            Vector2 player_pos = game.ClosestPlayerPosition(position);
+            Vector2 new_pos = position * 0.95f + player_pos * 0.05f;
+            new_pos += game.RandomUnitVector() * (modifier * UnityEngine.Random.Range(100f, 300f));
+            Vector2 move = new_pos - position;
+            if (move.SqrMagnitude() < min_range_sq)
             {
-                position = vector + game.RandomUnitVector() * (modifier * UnityEngine.Random.Range(150f, 600f));
+                position = player_pos + game.RandomUnitVector() * (modifier * UnityEngine.Random.Range(150f, 600f));
             }
             else
             {
-                position = vector2;
+                position = new_pos;
             }
             CollideWithBorders(true);
             // If the border clamp pulled the enemy back near the player, the method retries with
             // half the minimum range and 90% of the spread. The shrinking range makes success more
             // likely on each retry.
-            if ((position - vector).SqrMagnitude() < min_range_sq)
+            if ((position - player_pos).SqrMagnitude() < min_range_sq)
             {
                 WarpToNewLocation(min_range_sq * 0.5f, modifier * 0.9f);
             }
@@ -969,8 +969,8 @@ namespace Ralvelia
         public void MoveCircular(float speed, float rot)
         {
             randomizer = (randomizer + rot) % RGame.DEGREES_360;
-            Vector2 vector = game.AngleToVector(randomizer);
-            AddMotion(vector * speed);
+            Vector2 dir = game.AngleToVector(randomizer);
+            AddMotion(dir * speed);
         }
 
         /// <summary>
@@ -980,26 +980,26 @@ namespace Ralvelia
         public void AvoidPlayerFiring(float strength, float range)
         {
             Player player = game.ClosestPlayer(position);
-            Vector2 vector = player.position;
-            float num = (vector - position).magnitude;
-            num = Mathf.Max(range, num);
-            vector += num * game.AngleToVector(player.rotation);
-            MoveAwayPosition(vector, strength, range);
+            Vector2 target = player.position;
+            float dist = (target - position).magnitude;
+            dist = Mathf.Max(range, dist);
+            target += dist * game.AngleToVector(player.rotation);
+            MoveAwayPosition(target, strength, range);
         }
 
         public void SmoothTurnTowardsRotation(float cap, float accel, float rot)
         {
-            float num = game.AngleDiff(rot, rotation);
-            num *= accel;
-            if (num < -cap)
+            float diff = game.AngleDiff(rot, rotation);
+            diff *= accel;
+            if (diff < -cap)
             {
-                num = -cap;
+                diff = -cap;
             }
-            else if (num > cap)
+            else if (diff > cap)
             {
-                num = cap;
+                diff = cap;
             }
-            rotation = (rotation - num) % RGame.DEGREES_360;
+            rotation = (rotation - diff) % RGame.DEGREES_360;
         }
 
         public void SmoothTurnTowardsPlayer(float cap, float accel)
@@ -1010,42 +1010,42 @@ namespace Ralvelia
                 // SmoothTurnTowardsPlayerPursue.
                 target_rot = game.VectorToAngle(game.ClosestPlayerPosition(position) - position) + Mathf.PI;
             }
-            float num = game.AngleDiff(target_rot, rotation);
-            num *= accel;
-            if (num < -cap)
+            float diff = game.AngleDiff(target_rot, rotation);
+            diff *= accel;
+            if (diff < -cap)
             {
-                num = -cap;
+                diff = -cap;
             }
-            else if (num > cap)
+            else if (diff > cap)
             {
-                num = cap;
+                diff = cap;
             }
-            rotation = (rotation - num) % RGame.DEGREES_360;
+            rotation = (rotation - diff) % RGame.DEGREES_360;
         }
 
         public void SmoothTurnTowardsDirection(float cap, float accel, Vector2 dir)
         {
-            float num = game.VectorToAngle(dir) + Mathf.PI;
-            float num2 = game.AngleDiff(num, rotation);
-            num2 *= accel;
-            if (num2 < -cap)
+            float target = game.VectorToAngle(dir) + Mathf.PI;
+            float diff = game.AngleDiff(target, rotation);
+            diff *= accel;
+            if (diff < -cap)
             {
-                num2 = -cap;
+                diff = -cap;
             }
-            else if (num2 > cap)
+            else if (diff > cap)
             {
-                num2 = cap;
+                diff = cap;
             }
-            rotation = (rotation - num2) % RGame.DEGREES_360;
+            rotation = (rotation - diff) % RGame.DEGREES_360;
         }
 
         public void MoveAwayPosition(Vector2 v, float strength, float range)
         {
-            Vector2 vector = v - position;
-            if (vector.SqrMagnitude() < range * range)
+            Vector2 diff = v - position;
+            if (diff.SqrMagnitude() < range * range)
             {
-                vector.Normalize();
-                AddMotion(vector * (-strength));
+                diff.Normalize();
+                AddMotion(diff * (-strength));
             }
         }
 
@@ -1065,17 +1065,17 @@ namespace Ralvelia
             // first refresh.
             if (target_player != null)
             {
-                float num = Mathf.Max(range, target_dist);
-                Vector2 v = target_player.position + num * game.AngleToVector(target_player.rotation);
+                float dist = Mathf.Max(range, target_dist);
+                Vector2 v = target_player.position + dist * game.AngleToVector(target_player.rotation);
                 MoveAwayPosition(v, a_strength, range);
             }
         }
 
         public void MoveTowardsPlayer(float strength)
         {
-            Vector2 vector = game.ClosestPlayerPosition(position) - position;
-            vector.Normalize();
-            AddMotion(vector * strength);
+            Vector2 dir = game.ClosestPlayerPosition(position) - position;
+            dir.Normalize();
+            AddMotion(dir * strength);
         }
 
         public void MovePlayerRange(float close_s, float far_s, float close_range, float far_range)
@@ -1148,21 +1148,21 @@ namespace Ralvelia
 
         public void MoveTowardsPlayerNear(float strength, float range)
         {
-            Vector2 vector = game.ClosestPlayerPosition(position) - position;
-            if (vector.SqrMagnitude() < range * range)
+            Vector2 dir = game.ClosestPlayerPosition(position) - position;
+            if (dir.SqrMagnitude() < range * range)
             {
-                vector.Normalize();
-                AddMotion(vector * strength);
+                dir.Normalize();
+                AddMotion(dir * strength);
             }
         }
 
         public bool MoveTowardsPlayerFar(float strength, float range)
         {
-            Vector2 vector = game.ClosestPlayerPosition(position) - position;
-            if (vector.SqrMagnitude() > range * range)
+            Vector2 dir = game.ClosestPlayerPosition(position) - position;
+            if (dir.SqrMagnitude() > range * range)
             {
-                vector.Normalize();
-                AddMotion(vector * strength);
+                dir.Normalize();
+                AddMotion(dir * strength);
                 return true;
             }
             return false;
@@ -1170,23 +1170,23 @@ namespace Ralvelia
 
         public void MoveTowardsPlayerClose(float strength, float range)
         {
-            Vector2 vector = game.ClosestPlayerPosition(position) - position;
-            if (vector.SqrMagnitude() < range * range)
+            Vector2 dir = game.ClosestPlayerPosition(position) - position;
+            if (dir.SqrMagnitude() < range * range)
             {
-                vector.Normalize();
-                AddMotion(vector * strength);
+                dir.Normalize();
+                AddMotion(dir * strength);
             }
         }
 
         public void MoveTowardsPos(float strength, Vector2 pos)
         {
-            Vector2 vector = pos - position;
-            float magnitude = vector.magnitude;
+            Vector2 dir = pos - position;
+            float magnitude = dir.magnitude;
             // Skips the move when it is almost on the target, where normalizing would be unstable.
             if (magnitude > 0.01f)
             {
-                vector /= magnitude;
-                AddMotion(vector * strength);
+                dir /= magnitude;
+                AddMotion(dir * strength);
             }
         }
 
@@ -1343,42 +1343,42 @@ namespace Ralvelia
         {
             for (int i = 0; i < 9; i++)
             {
-                int num = cell + game.cell_manager.cell_offset[i];
-                int num2 = game.cell_manager.cells[num].num_objs;
-                for (int j = 0; j < num2; j++)
+                int cell_num = cell + game.cell_manager.cell_offset[i];
+                int num_objs = game.cell_manager.cells[cell_num].num_objs;
+                for (int j = 0; j < num_objs; j++)
                 {
-                    if (game.cell_manager.cells[num].object_types[j] == EntityType.ENEMY)
+                    if (game.cell_manager.cells[cell_num].object_types[j] == EntityType.ENEMY)
                     {
-                        int num3 = game.cell_manager.cells[num].object_nums[j];
+                        int other = game.cell_manager.cells[cell_num].object_nums[j];
                         // Each pair of enemies is handled only once, by the one with the lower
                         // number, and both sides are pushed here. Without this check every
                         // overlapping pair would be pushed twice as hard.
-                        if (num3 > enemy_num)
+                        if (other > enemy_num)
                         {
-                            Vector2 vector = game.enemy_manager.enemy[num3].position - position;
-                            float num4 = vector.SqrMagnitude();
-                            float num5 = (size + game.enemy_manager.enemy[num3].size) * (size + game.enemy_manager.enemy[num3].size);
-                            if (num4 < num5)
+                            Vector2 diff = game.enemy_manager.enemy[other].position - position;
+                            float dist_sq = diff.SqrMagnitude();
+                            float size_sq = (size + game.enemy_manager.enemy[other].size) * (size + game.enemy_manager.enemy[other].size);
+                            if (dist_sq < size_sq)
                             {
                                 // The push grows with overlap: from 0.1 just touching to 1.1 fully
                                 // centred.
-                                float num6 = 0.1f + (num5 - num4) / num5;
-                                vector.Normalize();
-                                AddMotion(vector * (-avoidance * num6));
-                                game.enemy_manager.enemy[num3].AddMotion(vector * (game.enemy_manager.enemy[num3].avoidance * num6));
+                                float push = 0.1f + (size_sq - dist_sq) / size_sq;
+                                diff.Normalize();
+                                AddMotion(diff * (-avoidance * push));
+                                game.enemy_manager.enemy[other].AddMotion(diff * (game.enemy_manager.enemy[other].avoidance * push));
                             }
                         }
                     }
-                    else if (game.cell_manager.cells[num].object_types[j] == EntityType.PROJECTILE)
+                    else if (game.cell_manager.cells[cell_num].object_types[j] == EntityType.PROJECTILE)
                     {
-                        int num3 = game.cell_manager.cells[num].object_nums[j];
-                        if ((position - game.projectile_manager.projectile[num3].position).SqrMagnitude() < proj_size_sq)
+                        int proj_num = game.cell_manager.cells[cell_num].object_nums[j];
+                        if ((position - game.projectile_manager.projectile[proj_num].position).SqrMagnitude() < proj_size_sq)
                         {
-                            float damage = game.projectile_manager.projectile[num3].damage;
-                            bool on = ApplyDamage(damage, game.projectile_manager.projectile[num3].direction, game.projectile_manager.projectile[num3].position, game.projectile_manager.projectile[num3].super, game.projectile_manager.projectile[num3].push);
+                            float damage = game.projectile_manager.projectile[proj_num].damage;
+                            bool on = ApplyDamage(damage, game.projectile_manager.projectile[proj_num].direction, game.projectile_manager.projectile[proj_num].position, game.projectile_manager.projectile[proj_num].super, game.projectile_manager.projectile[proj_num].push);
                             // ApplyDamage returns false when the shot was blocked or reflected, so
                             // the projectile is destroyed with the opposite flag in that case.
-                            game.projectile_manager.projectile[num3].Destroy(!on);
+                            game.projectile_manager.projectile[proj_num].Destroy(!on);
                         }
                     }
                 }

@@ -637,20 +637,20 @@ public partial class RGame {
 			public string FloatToString1Decimal(float t) {
 				
 				// Truncates toward zero. For example, 3.99 gives "3.9".
-				int num = (int)(t * 10f);
+				int tenths = (int)(t * 10f);
 				
-				return (num / 10).ToString() + "." + (num % 10);
+				return (tenths / 10).ToString() + "." + (tenths % 10);
 			
 			}
 			
 			public string FloatToString2Decimal(float t) {
 				
-				int num = (int)(t * 100f);
-				int dec = num % 100;
+				int hundredths = (int)(t * 100f);
+				int dec = hundredths % 100;
 
 				// For example, 2.05 gives "2.05". Because of float truncation, a value just under
 				// the true amount can drop to the hundredth below.
-				return (num / 100).ToString() + "." + (dec < 10 ? "0" : string.Empty) + dec.ToString();
+				return (hundredths / 100).ToString() + "." + (dec < 10 ? "0" : string.Empty) + dec.ToString();
 			
 			}
 			
