@@ -496,18 +496,18 @@ namespace Ralvelia
             {
                 game.AddEnemyKill();
                 float score_mult;
-                // Challenge runs get a larger bonus per level of upgrades[9]: 0.5 per level
+                // Challenge runs get a larger bonus per level of upgrades[(int)UpType.SCORE]: 0.5 per level
                 // instead of 0.2. With two levels that is x2.0 instead of x1.4.
                 if (game.challenge > -1)
                 {
-                    score_mult = 1f + game.player_manager.player[0].upgrades[9] * 0.5f;
+                    score_mult = 1f + game.player_manager.player[0].upgrades[(int)UpType.SCORE] * 0.5f;
                 }
                 else
                 {
-                    score_mult = 1f + game.player_manager.player[0].upgrades[9] * 0.2f;
+                    score_mult = 1f + game.player_manager.player[0].upgrades[(int)UpType.SCORE] * 0.2f;
                 }
                 // The 0.1 keeps float error from truncating a whole result one point low. For
-                // example, score 2500 with upgrades[9] = 2 outside a challenge gives 2500 * 1.4 +
+                // example, score 2500 with upgrades[(int)UpType.SCORE] = 2 outside a challenge gives 2500 * 1.4 +
                 // 0.1, which truncates to 3500.
                 game.AddScore((int)(score * score_mult + 0.1f), true);
                 // A kill that scores but spawns no children (a player touch is not one; see

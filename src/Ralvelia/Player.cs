@@ -396,9 +396,9 @@ namespace Ralvelia {
 				max_speed = (!super_firing ? 4.0f : 4.25f) * game.d_player_move;
 			else {
 				max_speed = !super_firing ? (!not_firing ? normal_speed : not_firing_speed) : super_firing_speed;
-				// Each level of upgrades[6] adds quick_in (0.2) to the factor. At level 0 the
+				// Each level of upgrades[(int)UpType.QUICKEN] adds quick_in (0.2) to the factor. At level 0 the
 				// factor is 0.7, so the ship gets 70% of the base speed.
-				max_speed = max_speed * game.d_player_move * (0.7f + upgrades[6] * quick_in);
+				max_speed = max_speed * game.d_player_move * (0.7f + upgrades[(int)UpType.QUICKEN] * quick_in);
 			}
 			// Cubing alpha keeps the ship almost still while it fades in. At alpha 0.5 only an
 			// eighth of max_speed gets through.
@@ -482,10 +482,10 @@ namespace Ralvelia {
 				// Keeps the integer part so the sound and UI pulse fire once per whole charge
 				// gained (1.x to 2.0). The meter is capped at 2 charges.
 				int before = (int)super_meter;
-				// upgrades[7] indexes ballistic_recharge and ballistic_length, so it must stay in
+				// upgrades[(int)UpType.METER] indexes ballistic_recharge and ballistic_length, so it must stay in
 				// 0..2. Practice mode charges 20% faster.
 				super_meter = Mathf.Min(2.0f, super_meter + 
-				                        ballistic_recharge[upgrades[7]] * RGame.FRAMETIME *
+				                        ballistic_recharge[upgrades[(int)UpType.METER]] * RGame.FRAMETIME *
 				                                       (!game.practice ? 1 : 1.2f));
 				if ((int)super_meter > before) {
 					game.audio.PlayCuePos((int)AudioCueType.METER_UP, position);
@@ -501,17 +501,17 @@ namespace Ralvelia {
 				if (super_meter >= 1.0f) {
 					super_firing = true;
 					game.slowdown = true;
-					super_timer = !game.chain_mode ? ballistic_length[upgrades[7]] : 2f;
+					super_timer = !game.chain_mode ? ballistic_length[upgrades[(int)UpType.METER]] : 2f;
 					// Takes one whole charge, so a meter of 1.6 drops to 0.6.
 					--super_meter;
 					game.achievements.AchieveAdd(7);
 
 					game.camera.PlayShake(CameraShakeType.STEEP_2, 0.5f, false);
 					
-					if (game.chain_mode || upgrades[8] > 0) {
+					if (game.chain_mode || upgrades[(int)UpType.BLAST] > 0) {
 						// In chain mode the largest blast tier (2) is always used. Otherwise
-						// upgrades[8] picks the tier and must stay in 0..2.
-						int i = !game.chain_mode ? upgrades[8] : 2;
+						// upgrades[(int)UpType.BLAST] picks the tier and must stay in 0..2.
+						int i = !game.chain_mode ? upgrades[(int)UpType.BLAST] : 2;
 
 						if (game.game_manager.ipowerful > 1) {
 							game.particle_manager.CreateSimple(position, 0, game.C_orange5, game.C_orange6,
@@ -543,14 +543,14 @@ namespace Ralvelia {
 					}
 
 					game.purple_flash = Mathf.Max(game.purple_flash, .3f);
-					game.orange_flash = Mathf.Max(game.orange_flash, .3f + upgrades[8] * .1f);
+					game.orange_flash = Mathf.Max(game.orange_flash, .3f + upgrades[(int)UpType.BLAST] * .1f);
 
 					game.particle_manager.CreateSimple(position, 0, game.C_red5, game.C_orange6, Vector2.one * 30f, 2.5f, 6f, 1.2f, 50);
 					game.particle_manager.CreateDotExplosionOffset(position, 25, 1.5f, 3.5f, game.C_orange6, game.C_red7, -.25f, -.2f, 20, 8, 32);
 					// The pitch drops by 0.1 and the volume rises by 0.125 for each blast size
 					// level.
-					game.audio.PlayCuePitchedVolume((int)AudioCueType.BALLISTIC, quick_in - .1f * upgrades[8],
-						0.75f + 0.125f * upgrades[8]);
+					game.audio.PlayCuePitchedVolume((int)AudioCueType.BALLISTIC, quick_in - .1f * upgrades[(int)UpType.BLAST],
+						0.75f + 0.125f * upgrades[(int)UpType.BLAST]);
 				} else {
 					game.particle_manager.CreateSimple(position, 0, game.C_red4, game.C_orange5, Vector2.one * 20, 1.5f, 5f, 1f, 32);
 					game.camera.PlayShake(CameraShakeType.STEEP_1, .3f, false);
@@ -602,12 +602,12 @@ namespace Ralvelia {
 
 		public void MaybeFire()
 		{
-			// Refire counts down in frame-ratio units. refire_rates[upgrades[0]] means upgrades[0]
+			// Refire counts down in frame-ratio units. refire_rates[upgrades[(int)UpType.RAPID]] means upgrades[(int)UpType.RAPID]
 			// must stay in 0..2.
 			refire -= 1.05f * RGame.FRAMETIME_RATIO;
 			if (refire <= 0) {
 				ProjectileType type;
-				switch (upgrades[2]) {
+				switch (upgrades[(int)UpType.HOMING]) {
 					case 1:	type = ProjectileType.HOMING; break;
 					case 2:	type = ProjectileType.HOMING; break;
 					default: type = ProjectileType.NORMAL; break;
@@ -624,22 +624,22 @@ namespace Ralvelia {
 				game.audio.PlayCuePos((int)AudioCueType.PLAYER_SHOOT, position);
 				// Lower refire values mean faster fire. At rate 7 and 1.05 per frame ratio, a shot
 				// comes about every 7 frames.
-				refire = refire_rates[upgrades[0]];
+				refire = refire_rates[upgrades[(int)UpType.RAPID]];
 			}
 			
 			// Figure out if you blast out backwards
-			if (upgrades[3] > 0) {
+			if (upgrades[(int)UpType.BLASTER] > 0) {
 				blaster_refire -= 1.05f * RGame.FRAMETIME_RATIO;
 				if (blaster_refire <= 0) {
 					ProjectileType type = ProjectileType.BLASTER;
-					switch (upgrades[3]) {
+					switch (upgrades[(int)UpType.BLASTER]) {
 						case 1:	game.projectile_manager.CreatePlayerProjectile(position, rotation + Random.Range(-.08f, .08f), type, 0, this); break;
 						case 2:	game.projectile_manager.CreatePlayerProjectile(position, rotation + Random.Range(-.12f, .12f), type, 0, this); break;
 					}
 					game.audio.PlayCuePos((int)AudioCueType.BLASTER, position);
 					// Index 0 (99) is never used here, because this block only runs when
-					// upgrades[3] > 0.
-					blaster_refire = blaster_refire_rates[upgrades[3]];
+					// upgrades[(int)UpType.BLASTER] > 0.
+					blaster_refire = blaster_refire_rates[upgrades[(int)UpType.BLASTER]];
 				}
 			}
 		}
@@ -648,19 +648,19 @@ namespace Ralvelia {
 		{
 			if (game.chain_mode) return;
 
-			if (upgrades[5] > 0) {
+			if (upgrades[(int)UpType.MINES] > 0) {
 				// The arguments are Clamp(value, min, max), so this clamps 0 into [speed/6, 1].
 				// The result depends on speed and is not always 0.
 				float cleanup = Mathf.Clamp(0, speed / 6f, 1f);
 				mine_refire -= 1.05f * cleanup * RGame.FRAMETIME_RATIO;
 				if (mine_refire <= 0) {
 					ProjectileType type = ProjectileType.MINE;
-					switch (upgrades[5]) {
+					switch (upgrades[(int)UpType.MINES]) {
 						// A mine is dropped with 40% of the ship's current movement.
 						case 1: case 2:	game.projectile_manager.CreatePlayerMine(position, movement * .4f, type, this); break;
 					}
 					game.audio.PlayCuePos((int)AudioCueType.P_MINE, position);
-					mine_refire = mine_refire_rates[upgrades[5]];
+					mine_refire = mine_refire_rates[upgrades[(int)UpType.MINES]];
 				}
 			}
 		}
@@ -695,7 +695,7 @@ namespace Ralvelia {
 				// Upgrades 0..2 give 3, 4 or 5 ballistic shots. The LARGE spread sits wider, at
 				// two offset steps.
 				right = game.AngleToVector(rotation + Mathf.PI/2) * 5;
-				switch (upgrades[8]) {
+				switch (upgrades[(int)UpType.BLAST]) {
 				case (int)BlastSizeUpgrade.MEDIUM:
 					game.projectile_manager.CreatePlayerProjectile(position + right, rotation + Random.Range(.2f, .45f), type, 1, this);
 					game.projectile_manager.CreatePlayerProjectile(position, rotation + Random.Range(-.05f, .25f), type, 0, this);

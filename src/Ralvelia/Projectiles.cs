@@ -179,7 +179,7 @@ namespace Ralvelia
 		public int bounce_effect;
 		/// <summary>
 		/// Mine tables are indexed by bounce_effect, which holds the mine upgrade level.
-		/// range_speed and range_timer are indexed by p.upgrades[1], so both levels must stay
+		/// range_speed and range_timer are indexed by p.upgrades[(int)UpType.RANGE], so both levels must stay
 		/// within 0..2.
 		/// </summary>
 		public float[] mine_range=new float[]{0,70,90};
@@ -290,9 +290,9 @@ namespace Ralvelia
 				color3=game.C_orange6;
 				// Lifetime grows by 0.75 per upgrade level (2.5 at level 2). In chain mode it is
 				// 999, so the mine effectively never times out, and its level is fixed at 1.
-				timer=(game.chain_mode==false)?1+0.75f*p.upgrades[5]:999;
+				timer=(game.chain_mode==false)?1+0.75f*p.upgrades[(int)UpType.MINES]:999;
 				push=0;
-				bounce_effect=(game.chain_mode==false)?p.upgrades[5]:1;
+				bounce_effect=(game.chain_mode==false)?p.upgrades[(int)UpType.MINES]:1;
 				super=false;
 				break;
 			}
@@ -327,7 +327,7 @@ namespace Ralvelia
 			case ProjectileType.NORMAL:
 				texture_index=56;
 				texture_index2=-1;
-				speed=range_speed[p.upgrades[1]]*game.d_proj_move;
+				speed=range_speed[p.upgrades[(int)UpType.RANGE]]*game.d_proj_move;
 				rotation=rot;
 				size=5;
 				color=game.C_orange4;
@@ -338,14 +338,14 @@ namespace Ralvelia
 				color3=game.C_yellow5;
 				// Lifetime is range over speed, so timer times speed stays range_timer, e.g. 9 at
 				// level 0, whatever d_proj_move is.
-				timer=range_timer[p.upgrades[1]]/speed;
+				timer=range_timer[p.upgrades[(int)UpType.RANGE]]/speed;
 				draw_vec1=new Vector2(0.3f,0.35f);
 				draw_vec2=new Vector2(-0.035f,0);
 				break;
 			case ProjectileType.HOMING:
 				texture_index=56;
 				texture_index2=-1;
-				speed=range_speed[p.upgrades[1]]*game.d_proj_move;
+				speed=range_speed[p.upgrades[(int)UpType.RANGE]]*game.d_proj_move;
 				rotation=rot;
 				size=5;
 				color=game.C_orange4;
@@ -356,12 +356,12 @@ namespace Ralvelia
 				color3=game.C_yellow5;
 				draw_vec1=new Vector2(0.3f,0.40f);
 				draw_vec2=new Vector2(-0.035f,0);
-				timer=range_timer[p.upgrades[1]]/speed;
+				timer=range_timer[p.upgrades[(int)UpType.RANGE]]/speed;
 				// Only homing shots set max and min speed, and only they use UpdateMotionComplex.
 				max_speed=speed;
 				min_speed=speed*0.75f;
-				// Steering grows with upgrades[2], e.g. 0.06 at level 2.
-				homing_power=0.015f+0.0225f*p.upgrades[2];
+				// Steering grows with upgrades[(int)UpType.HOMING], e.g. 0.06 at level 2.
+				homing_power=0.015f+0.0225f*p.upgrades[(int)UpType.HOMING];
 				homing_spin=0.125f*spin;
 				break;
 			// No timer is set and the blaster Update never reads it, so a blaster lives until a
