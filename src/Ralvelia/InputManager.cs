@@ -48,10 +48,10 @@ namespace Ralvelia {
 		// output
 		public bool left_stick_was_on;
 		public bool right_stick_was_on;
-		public Vector2[] button_pos = new Vector2[2];
-		public float[] button_size = new float[2];
-		public bool[] button_touch = new bool[2];
-		public bool[] button_on = new bool[2];
+		public Vector2[] button_pos = new Vector2[NUM_GAME_BUTTONS];
+		public float[] button_size = new float[NUM_GAME_BUTTONS];
+		public bool[] button_touch = new bool[NUM_GAME_BUTTONS];
+		public bool[] button_on = new bool[NUM_GAME_BUTTONS];
 		
 
 		public InputManager(RGame g) {
@@ -109,15 +109,15 @@ namespace Ralvelia {
 				touch_used[i] = false;
 			}
 
-            Touch _touch;
+            Touch touch;
 
 			// When two touches land in the same region, only the lowest-indexed one is kept for
 			// that slot this frame.
 			for (int i = 0; i < 4; i++) {
 				if (Input.touchCount > i) {
 					mouse_frames[i]++;
-                    _touch = Input.GetTouch(i);
-                    raw_touch_pos = _touch.position;
+                    touch = Input.GetTouch(i);
+                    raw_touch_pos = touch.position;
                     // A touch that misses the box keeps the previous mouse_position for that
                     // index; y is negated so larger values mean further down the screen.
                     if (game.game_manager.box.Raycast(game.game_manager.overlay_camera.ScreenPointToRay(raw_touch_pos), out game.raycast_hit, Mathf.Infinity)) {
@@ -130,7 +130,7 @@ namespace Ralvelia {
 							touch_pos[2] = game.mouse_position[i];
 							touch_used[2] = true;
 						}
-					} else if (game.mouse_position[i].x < 640) {
+					} else if (game.mouse_position[i].x < RGame.SCREEN_CENTER.x) {
 						if (!touch_used[1]) {
 							touch_pos[1] = game.mouse_position[i];
 							touch_used[1] = true;

@@ -885,25 +885,25 @@ namespace Ralvelia
 		{
 			Color C = C_ui_bg0;
 			
-			Vector2 T = ARENA_CENTER;
+			Vector2 pos = ARENA_CENTER;
 			
 			// Grid lines start 50 past the left edge and stop before the right edge, so none is
 			// drawn on the border itself.
-			T.x = arena_left + 50;
-			while (T.x < arena_right)
+			pos.x = arena_left + 50;
+			while (pos.x < arena_right)
 			{
-				DrawQuadUI(T, 2, arena_height * 0.5f, C, 1, 27);
-				T.x = T.x + 50;
+				DrawQuadUI(pos, 2, arena_height * 0.5f, C, 1, 27);
+				pos.x = pos.x + 50;
 			}
 	
-			T = ARENA_CENTER;
+			pos = ARENA_CENTER;
 			// Rows run from arena_top toward arena_bottom, so this loop only draws when arena_top
 			// is less than arena_bottom.
-			T.y = arena_top + 50;
-			while (T.y < arena_bottom)
+			pos.y = arena_top + 50;
+			while (pos.y < arena_bottom)
 			{
-				DrawQuadUI(T, arena_width * 0.5f, 2, C, 1, 29);
-				T.y = T.y + 50;
+				DrawQuadUI(pos, arena_width * 0.5f, 2, C, 1, 29);
+				pos.y = pos.y + 50;
 			}
 		}
 		
