@@ -36,7 +36,7 @@ namespace Ralvelia {
 						finished = false;
 						LoadGoalScores();
 						if (!ui_manager[0].TypeExists(UIElementType.LEVEL_PROGRESS)) {
-							ui_manager[0].CreateUIElement(SCREEN_CENTER - Vector2.up*TOP_OFFSET,4000,UIElementType.LEVEL_PROGRESS);
+							ui_manager[0].CreateUIElement(SCREEN_CENTER - Vector2.up*TOP_OFFSET,UIManager.SORT_MEDIUM1,UIElementType.LEVEL_PROGRESS);
 						}
 						d_player_move = d_player_move_display = 0;
 						d_enemy_move = d_enemy_move_display = 0;
@@ -68,7 +68,7 @@ namespace Ralvelia {
 						if (show_tutorial && state_timer > 1) {
 							paused = true;
 							pause_timer = 0;
-							ui_manager[1].CreateUIElement(SCREEN_CENTER,4000,UIElementType.TUTORIAL);
+							ui_manager[1].CreateUIElement(SCREEN_CENTER,UIManager.SORT_MEDIUM1,UIElementType.TUTORIAL);
 							
 						}
 						// Only wave-mode waves 1, 6, 11, ... are interludes; they hold here for
@@ -83,7 +83,7 @@ namespace Ralvelia {
 								spawn_manager.SpawnLevel();
 								interlude_shown = true;
 								audio.PlayCue(36);
-								int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER - Vector2.up*(TOP_OFFSET-150),5000,UIElementType.INTERLUDE_SPEED);	
+								int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER - Vector2.up*(TOP_OFFSET-150),UIManager.SORT_MEDIUM3,UIElementType.INTERLUDE_SPEED);	
 								ui_manager[0].ui_element[int_index].death_timer = 4;
 								// Both branches set upgrade_now, so an interlude always opens the
 								// upgrade menu; new_upgrades only records whether any were left to
@@ -135,15 +135,15 @@ namespace Ralvelia {
 						spawn_manager.SpawnLevel();
 						sub_state = 5;
 						if (wave_num == 9) {
-							int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*TOP_OFFSET,7000,UIElementType.JUST_TEXT,"ALSO DAMAGES SHIELDED ENEMIES","BALLISTICS MODE");	
+							int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*TOP_OFFSET,UIManager.SORT_HIGH1,UIElementType.JUST_TEXT,"ALSO DAMAGES SHIELDED ENEMIES","BALLISTICS MODE");	
 							ui_manager[0].ui_element[int_index].death_timer = 6;
 						}
 						if (challenge < 0) {
-							int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET-160),7500,UIElementType.JUST_TEXT,"WAVE "+wave_num+" START!");	
+							int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET-160),UIManager.SORT_HIGH2,UIElementType.JUST_TEXT,"WAVE "+wave_num+" START!");	
 							ui_manager[0].ui_element[int_index].death_timer = 3;
 						}
 						else {
-							int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET-160),7500,UIElementType.JUST_TEXT,GetChallengeName(challenge)+" START!");	
+							int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET-160),UIManager.SORT_HIGH2,UIElementType.JUST_TEXT,GetChallengeName(challenge)+" START!");	
 							ui_manager[0].ui_element[int_index].death_timer = 3;
 						}
 						break;
@@ -175,7 +175,7 @@ namespace Ralvelia {
 								audio.PlayCuePitchedVolume(35,0.5f,1);
 								audio.PlayCuePitchedVolume(35,-0.5f,1);
 								state_timer = 0; finished = true; sub_state = 9;
-								int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER-Vector2.up*(20),7500,UIElementType.JUST_TEXT,GetChallengeName(challenge)+" COMPLETE!");	
+								int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER-Vector2.up*(20),UIManager.SORT_HIGH2,UIElementType.JUST_TEXT,GetChallengeName(challenge)+" COMPLETE!");	
 								ui_manager[0].ui_element[int_index].death_timer = 4;
 								// With 2 lives left the bonus is 12500*3 = 37500. Both bonuses are
 								// shown scaled by score_multiplier/10, so at multiplier 20 the
@@ -183,9 +183,9 @@ namespace Ralvelia {
 								// sum.
 								int el_bonus = (12500 * (1+num_lives));
 								int comp_bonus = 50000;
-								int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(20),7500,UIElementType.JUST_TEXT_MINOR,"COMPLETION BONUS     "+ConvertToScore(comp_bonus*score_multiplier/10));	
+								int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(20),UIManager.SORT_HIGH2,UIElementType.JUST_TEXT_MINOR,"COMPLETION BONUS     "+ConvertToScore(comp_bonus*score_multiplier/10));	
 								ui_manager[0].ui_element[int_index].death_timer = 4.25f;
-								int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(60),7500,UIElementType.JUST_TEXT_MINOR,"EXTRA LIVES BONUS     "+ConvertToScore(el_bonus*score_multiplier/10));	
+								int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(60),UIManager.SORT_HIGH2,UIElementType.JUST_TEXT_MINOR,"EXTRA LIVES BONUS     "+ConvertToScore(el_bonus*score_multiplier/10));	
 								ui_manager[0].ui_element[int_index].death_timer = 4.5f;
 								
 								AddScore(el_bonus + comp_bonus,true);
@@ -210,7 +210,7 @@ namespace Ralvelia {
 								state_timer = 0;
 								enemies_killed = 0;
 								audio.PlayCue(35);
-								int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET-120),7500,UIElementType.JUST_TEXT,"WAVE "+wave_num+" COMPLETE!");	
+								int int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET-120),UIManager.SORT_HIGH2,UIElementType.JUST_TEXT,"WAVE "+wave_num+" COMPLETE!");	
 								ui_manager[0].ui_element[int_index].death_timer = 3;
 								// Practice ends after wave 40; every other run keeps counting
 								// waves up.
@@ -221,12 +221,12 @@ namespace Ralvelia {
 								}
 								else {
 									sub_state = 7;
-									ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET),7500,UIElementType.JUST_TEXT,"PRACTICE COMPLETE!");	
+									ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET),UIManager.SORT_HIGH2,UIElementType.JUST_TEXT,"PRACTICE COMPLETE!");	
 								}
 								
 								if (!practice) {
 									if (player_hit_count == 0) {
-										int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET-80),7000,UIElementType.JUST_TEXT_MINOR,"PERFECT WAVE BONUS     "+ConvertToScore(10000*score_multiplier/10));	
+										int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET-80),UIManager.SORT_HIGH1,UIElementType.JUST_TEXT_MINOR,"PERFECT WAVE BONUS     "+ConvertToScore(10000*score_multiplier/10));	
 										ui_manager[0].ui_element[int_index].death_timer = 3.5f;
 										// AddScore gets the base amount and the shown text has the
 										// multiplier already applied, so both must use the same
@@ -234,7 +234,7 @@ namespace Ralvelia {
 										AddScore(10000,true);
 									}
 									if (wave_speed_bonus > 0) {
-										int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET-40),7000,UIElementType.JUST_TEXT_MINOR,"WAVE SPEED BONUS     "+ConvertToScore(wave_speed_bonus*score_multiplier/10));	
+										int_index = ui_manager[0].CreateUIElement(SCREEN_CENTER+Vector2.up*(TOP_OFFSET-40),UIManager.SORT_HIGH1,UIElementType.JUST_TEXT_MINOR,"WAVE SPEED BONUS     "+ConvertToScore(wave_speed_bonus*score_multiplier/10));	
 										ui_manager[0].ui_element[int_index].death_timer = 3.5f;
 										AddScore(wave_speed_bonus,true);
 									}
@@ -523,7 +523,7 @@ namespace Ralvelia {
 			pause_timer += FRAMETIME;
 			switch (pause_state) {
 				case 0:
-					ui_manager[1].CreateUIElement(SCREEN_CENTER,7500,UIElementType.UPGRADE_BG);
+					ui_manager[1].CreateUIElement(SCREEN_CENTER,UIManager.SORT_HIGH2,UIElementType.UPGRADE_BG);
 					menu_selection2 = -1;
 					pause_state = 1;
 					pause_timer = 0;
@@ -605,7 +605,7 @@ namespace Ralvelia {
 			switch (pause_state) {
 				case 0:
 					//init menu
-					pause_ui = ui_manager[1].CreateUIElement(SCREEN_CENTER,7500,UIElementType.PAUSE_MENU);
+					pause_ui = ui_manager[1].CreateUIElement(SCREEN_CENTER,UIManager.SORT_HIGH2,UIElementType.PAUSE_MENU);
 					pause_state = 1;
 					pause_timer = 0;
 					menu_selection = -1;
@@ -703,7 +703,7 @@ namespace Ralvelia {
 				case 5:
 					//entered option
 					if (pause_timer > 0) {
-						ui_manager[1].CreateUIElement(SCREEN_CENTER,7500,UIElementType.OPTIONS_MENU);
+						ui_manager[1].CreateUIElement(SCREEN_CENTER,UIManager.SORT_HIGH2,UIElementType.OPTIONS_MENU);
 						pause_state = 6;
 					}
 					break;

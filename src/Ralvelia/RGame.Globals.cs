@@ -459,7 +459,7 @@ public partial class RGame {
 		// score_multiplier is stored in tenths and printed as whole.tenth. For example, 25 prints
 		// "2.5x". The tenths digit comes from %10, so this layout assumes the value is not
 		// negative.
-		int i = ui_manager[0].CreateUIElement(SCREEN_CENTER + new Vector2(0,TOP_OFFSET),5000,UIElementType.JUST_TEXT2,"MULTIPLIER INCREASE - "+(score_multiplier/10).ToString()+"."+(score_multiplier%10).ToString()+"x");
+		int i = ui_manager[0].CreateUIElement(SCREEN_CENTER + new Vector2(0,TOP_OFFSET),UIManager.SORT_MEDIUM3,UIElementType.JUST_TEXT2,"MULTIPLIER INCREASE - "+(score_multiplier/10).ToString()+"."+(score_multiplier%10).ToString()+"x");
 		ui_manager[0].ui_element[i].death_timer = 3.0f;
 	}
 	

@@ -335,7 +335,7 @@ namespace Ralvelia
 			{
 			case 0:
 				
-				 ui_manager[0].CreateUIElement(pos, 7000, UIElementType.WAVE_SELECT);
+				 ui_manager[0].CreateUIElement(pos, UIManager.SORT_HIGH1, UIElementType.WAVE_SELECT);
 				 sub_state = 1;
 				
 				
@@ -552,7 +552,7 @@ namespace Ralvelia
 					menu_selection2 = 0;
 				}
 				
-				ui_manager[0].CreateUIElement(pos, 7000, UIElementType.CHALLENGE_SELECT);
+				ui_manager[0].CreateUIElement(pos, UIManager.SORT_HIGH1, UIElementType.CHALLENGE_SELECT);
 				sub_state = 1;
 
 				
@@ -645,7 +645,7 @@ namespace Ralvelia
 					
 					this.menu_selection = -1;
 					
-					ui_manager[0].CreateUIElement(pos, 7000, UIElementType.DIFFICULTY_SELECT);
+					ui_manager[0].CreateUIElement(pos, UIManager.SORT_HIGH1, UIElementType.DIFFICULTY_SELECT);
 					this.sub_state = 1;
 					// Every run started from here is single player, so num_players below is always
 					// 1 on this path.
@@ -713,7 +713,7 @@ namespace Ralvelia
 				case 0:
 
 					ui_manager[0].DestroyAll();
-					ui_manager[0].CreateUIElement(pos, 1000, UIElementType.CREDIT_BG);
+					ui_manager[0].CreateUIElement(pos, UIManager.SORT_LOW1, UIElementType.CREDIT_BG);
 					
 					this.sub_state = 2;
 					this.state_timer = 0;
@@ -777,7 +777,7 @@ namespace Ralvelia
 			credit_timer += delay;
 			// anim_state4 holds the time the line shows, and death_timer removes it 8 s after
 			// that.
-			int i = ui_manager[0].CreateUIElement(SCREEN_CENTER + Vector2.up*200f,7500, UIElementType.CREDIT_TITLE, s);
+			int i = ui_manager[0].CreateUIElement(SCREEN_CENTER + Vector2.up*200f,UIManager.SORT_HIGH2, UIElementType.CREDIT_TITLE, s);
 			ui_manager[0].ui_element [i].anim_state4 = this.credit_timer;
 			ui_manager[0].ui_element [i].death_timer = this.credit_timer + 8f;
 		}
@@ -785,7 +785,7 @@ namespace Ralvelia
 		public void AddCredit(string s, float delay)
 		{
 			credit_timer += delay;
-			int i = ui_manager[0].CreateUIElement(SCREEN_CENTER + Vector2.up*200f,7500, UIElementType.CREDIT, s);
+			int i = ui_manager[0].CreateUIElement(SCREEN_CENTER + Vector2.up*200f,UIManager.SORT_HIGH2, UIElementType.CREDIT, s);
 			ui_manager[0].ui_element [i].anim_state4 = this.credit_timer;
 			ui_manager[0].ui_element [i].death_timer = this.credit_timer + 8f;
 		}
@@ -863,7 +863,7 @@ namespace Ralvelia
 				{
 					if (stats.high_wave_unlocked == start_wave[i])
 					{
-						int new_ui = ui_manager[0].CreateUIElement(SCREEN_CENTER + Vector2.up*(TOP_OFFSET-200),4500,UIElementType.JUST_TEXT_MINOR,"WAVE "+stats.high_wave_unlocked.ToString()+" START UNLOCKED!");
+						int new_ui = ui_manager[0].CreateUIElement(SCREEN_CENTER + Vector2.up*(TOP_OFFSET-200),UIManager.SORT_MEDIUM2,UIElementType.JUST_TEXT_MINOR,"WAVE "+stats.high_wave_unlocked.ToString()+" START UNLOCKED!");
 						ui_manager[0].ui_element[new_ui].death_timer = 3.5f;
 						return;
 					}

@@ -898,7 +898,7 @@ public partial class RGame {
 					case 0:
 						PlayMusicTrack(0);
 						
-						ui_manager[0].CreateUIElement(SCREEN_CENTER, 7000, UIElementType.ACHIEVEMENT_MENU);
+						ui_manager[0].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH1, UIElementType.ACHIEVEMENT_MENU);
 						
 						sub_state = 1;
 						break;
@@ -958,7 +958,7 @@ public partial class RGame {
 						
 						PlayMusicTrack(0);
 						
-						ui_manager[0].CreateUIElement(SCREEN_CENTER, 7000, UIElementType.MORE_GAMES_MENU);
+						ui_manager[0].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH1, UIElementType.MORE_GAMES_MENU);
 						
 						sub_state = 1;
 						
@@ -1032,13 +1032,13 @@ public partial class RGame {
 						pos = SCREEN_CENTER - (Vector2.up * 260.0f);
 						
 						if (!ui_manager[0].TypeExists(UIElementType.RALVELIA)) {
-							ui_manager[0].CreateUIElement(pos, 4000, UIElementType.RALVELIA);
+							ui_manager[0].CreateUIElement(pos, UIManager.SORT_MEDIUM1, UIElementType.RALVELIA);
 						}
 						
 						pos = SCREEN_CENTER - (Vector2.up * 0.0f);
 						
 						if (!ui_manager[0].TypeExists(UIElementType.FIREBALL)) {
-							ui_manager[0].CreateUIElement(pos, 2000, UIElementType.FIREBALL);
+							ui_manager[0].CreateUIElement(pos, UIManager.SORT_LOW3, UIElementType.FIREBALL);
 						}
 						
 						// rate the game?
@@ -1051,7 +1051,7 @@ public partial class RGame {
 						
 						pos = SCREEN_CENTER - (Vector2.up * 10.0f);
 						
-						menu_ui = ui_manager[0].CreateUIElement(pos, 4000, UIElementType.MAIN_MENU);
+						menu_ui = ui_manager[0].CreateUIElement(pos, UIManager.SORT_MEDIUM1, UIElementType.MAIN_MENU);
 						
 						// The menu always resets the game to one player.
 						player_manager.num_players = 1;							
@@ -1247,7 +1247,7 @@ public partial class RGame {
 					case 0:
 						vec2 = SCREEN_CENTER;
 							
-						menu_ui = ui_manager[0].CreateUIElement(vec2, 4000, UIElementType.OPTIONS_MENU);
+						menu_ui = ui_manager[0].CreateUIElement(vec2, UIManager.SORT_MEDIUM1, UIElementType.OPTIONS_MENU);
 						
 						sub_state = 1;
 						
