@@ -90,17 +90,17 @@ public class UnityRenderLayer : MonoBehaviour
 		
 		for(int x = 0; x < X_STEPS; x++)
 		{
-			int InumQ = X_QUADS_MIN + x * X_QUADS_STEP;
+			int numQuads = X_QUADS_MIN + x * X_QUADS_STEP;
 			
-			XnumQuads[x] = InumQ;
+			XnumQuads[x] = numQuads;
 			
-			Xvertices[x] = new Vector3[InumQ * 4];
-			XUVs[x] = new Vector2[InumQ * 4];
-			Xcolors[x] = new Color[InumQ * 4];
-			XtriIndices[x] = new int[InumQ * 6];
+			Xvertices[x] = new Vector3[numQuads * 4];
+			XUVs[x] = new Vector2[numQuads * 4];
+			Xcolors[x] = new Color[numQuads * 4];
+			XtriIndices[x] = new int[numQuads * 6];
 			
 			// Two triangles per quad, (0,1,3) and (3,1,2), sharing the 1-3 edge.
-			for(int q = 0; q < InumQ; q++)
+			for(int q = 0; q < numQuads; q++)
 			{
 				XtriIndices[x][q * 6] = q * 4;
 				XtriIndices[x][q * 6 + 1] = q * 4 + 1;

@@ -362,9 +362,6 @@ public partial class RGame {
 	
 	public void UpdateAllLeaderboards()
 	{
-		// The fetched best score is not used, so this call only recalculates the composite score.
-		long standard = stats.GetPlayerBestScore(0);
-		
 		CalculateCompositeScore();
 	}
 
