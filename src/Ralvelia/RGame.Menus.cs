@@ -230,7 +230,7 @@ namespace Ralvelia
 					// Touches right of x = 640 move the right stick, clamped to x >= 740. Others
 					// move the left stick, clamped to x <= 540, so the two sticks stay at least
 					// 200 apart.
-					if (this.mouse_position[0].x > 640)
+					if (this.mouse_position[0].x > SCREEN_CENTER.x)
 					{
 						 input.right_stick_center.x = Mathf.Clamp( this.mouse_position[0].x, 740, STICK_LIMIT_RIGHT);
 						 input.right_stick_center.y = Mathf.Clamp(this.mouse_position[0].y, STICK_LIMIT_TOP,STICK_LIMIT_BOTTOM);
@@ -245,7 +245,7 @@ namespace Ralvelia
 				{
 					if (this.mouse_position[1].y > STICK_LIMIT_TOP)
 					{
-						if (this.mouse_position[1].x > 640)
+						if (this.mouse_position[1].x > SCREEN_CENTER.x)
 						{
 							 input.right_stick_center.x = Mathf.Clamp( this.mouse_position[1].x, 740, STICK_LIMIT_RIGHT);
 							 input.right_stick_center.y = Mathf.Clamp(this.mouse_position[1].y, STICK_LIMIT_TOP,STICK_LIMIT_BOTTOM);
